@@ -67,7 +67,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 								numPlayersText = numPlayers + " player mode where everyone gets a Game Controller. Player 1 can also optionally use the keyboard.";
 						}
 						if (numPlayers == 1) {
-							if (inputManager.lastUsedDeviceType == InputManager.DeviceType.Logitech) {
+							if (inputManager.lastUsedDeviceType == InputManager.LastUsedDeviceType.Gamepad) {
 								numPlayersText += " Press ® for Quick Restart (single player only), and † to Pause.";
 							} else {
 								numPlayersText += " Press ç for Quick Restart (single player only), and ∂ to Pause.";

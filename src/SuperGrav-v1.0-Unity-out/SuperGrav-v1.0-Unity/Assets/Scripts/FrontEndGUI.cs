@@ -20,7 +20,7 @@ public partial class FrontEndGUI : MonoBehaviour
 
         for (int playerIndex = 0; playerIndex < 4; playerIndex++)
         {
-            if (GameData.players[playerIndex].inputType > Player.InputType.DevNull)
+            if (GameData.players[playerIndex].inputType > InputManager.InputType.None)
             {
                 leftKeyDown |= inputManager.GetButtonDown(InputManager.Button.DpadLeft, (Player.Index)playerIndex) || inputManager.GetButtonDown(InputManager.Button.LSLeft, (Player.Index)playerIndex);
                 rightKeyDown |= inputManager.GetButtonDown(InputManager.Button.DpadRight, (Player.Index)playerIndex) || inputManager.GetButtonDown(InputManager.Button.LSRight, (Player.Index)playerIndex);
@@ -880,7 +880,7 @@ public partial class FrontEndGUI : MonoBehaviour
         menuItemsNum[(int)Menu.LevelMenu] = numMenuItemsForRecordsLevelMenu;
 
         int numMenuItemsForRecordsForGameModeMenu;
-        if (!gameData.showLeaderboard || gameData.GetLeaderboardViewMode() == GameData.LeaderboardViewMode.Position)
+        if (!gameData.showLeaderboard || gameData.GetLeaderboardViewMode() == LeaderboardViewMode.Local)
         {
             numMenuItemsForRecordsForGameModeMenu = 3;
         }
@@ -902,7 +902,7 @@ public partial class FrontEndGUI : MonoBehaviour
 
 
         int numMenuItemsForOverallAndRunningMissionRecordMenu;
-        if (gameData.showLeaderboard && !gameData.showOverallLeaderboard && gameData.GetLeaderboardViewMode() == GameData.LeaderboardViewMode.Position)
+        if (gameData.showLeaderboard && !gameData.showOverallLeaderboard && gameData.GetLeaderboardViewMode() == LeaderboardViewMode.Local)
         {
             numMenuItemsForOverallAndRunningMissionRecordMenu = 3;
         }

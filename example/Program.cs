@@ -1,0 +1,163 @@
+// The start: plays Unity's part for SuperGrav. It registers the scenes, loads the title screen, runs frames at 60 a second
+// and reads one command a line from standard input, printing one status line after each:
+//   KEY (Return, Escape, UpArrow, I, F4, ...)   pressed for one frame, then released for one
+//   hold KEY N                                  held for N frames, then released for one
+//   type TEXT                                   each character typed as a key press
+//   touch X Y N                                 a finger held at screen point X, Y for N frames, then lifted
+//   wait N                                      N frames with nothing pressed
+// End of input ends the program, as does Application.Quit.
+using System;
+using System.Globalization;
+using System.Text;
+using UnityEngine;
+
+public static class Program
+{
+	public static void Main()
+	{
+		FrontEndScenes.RegisterAll();
+		Host.SetJoystickNames("Keyboard");
+		Host.LoadFirstScene("TitleScreen");
+		string line;
+		while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			line = line.Trim();
+			if (line.Length == 0 || line.StartsWith("#"))
+			{
+				continue;
+			}
+			if (Command(line))
+			{
+				Console.WriteLine(Status());
+			}
+			else
+			{
+				Console.Error.WriteLine("Unknown command: " + line);
+			}
+		}
+	}
+
+	public static bool Command(string line)
+	{
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		KeyCode key;
+		int frames;
+		float x, y;
+		switch (words[0].ToLowerInvariant())
+		{
+			case "wait":
+				if (words.Length != 2 || !int.TryParse(words[1], out frames)) return false;
+				Run(frames);
+				return true;
+			case "hold":
+				if (words.Length != 3 || !Key(words[1], out key) || !int.TryParse(words[2], out frames)) return false;
+				Press(key, frames, "");
+				return true;
+			case "type":
+				foreach (char c in line.Substring(4).TrimStart())
+				{
+					Press(Key(c), 1, c.ToString());
+				}
+				return true;
+			case "touch":
+				if (words.Length != 4 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y) || !int.TryParse(words[3], out frames)) return false;
+				Host.SetTouch(0, x, y);
+				Run(frames);
+				Host.ReleaseTouch(0);
+				Run(1);
+				return true;
+			default:
+				if (words.Length != 1 || !Key(words[0], out key)) return false;
+				Press(key, 1, "");
+				return true;
+		}
+	}
+
+	// Runs frames until Application.Quit is called.
+	public static void Run(int frames)
+	{
+		for (int i = 0; i < frames && !Host.QuitRequested; i++)
+		{
+			Host.RunFrame();
+		}
+	}
+
+	static void Press(KeyCode key, int frames, string text)
+	{
+		Host.PressKey(key);
+		Host.TypeText(text);
+		Run(frames);
+		Host.ReleaseKey(key);
+		Run(1);
+	}
+
+	static bool Key(string name, out KeyCode key)
+	{
+		return Enum.TryParse(name, true, out key) && Enum.IsDefined(typeof(KeyCode), key) && !char.IsDigit(name[0]);
+	}
+
+	static KeyCode Key(char c)
+	{
+		KeyCode key = (KeyCode)char.ToLowerInvariant(c);
+		return c < 128 && Enum.IsDefined(typeof(KeyCode), key) ? key : KeyCode.None;
+	}
+
+	// The scene; in the front end the menu and its highlighted item (and the options in the options menu);
+	// in a level the game's mode, state and frame and each playing ship's position, lives and score.
+	public static string Status()
+	{
+		StringBuilder s = new StringBuilder();
+		s.Append(Host.FrameCount).Append(' ').Append(Host.ActiveSceneName);
+		GameData gameData = UnityEngine.Object.FindObjectOfType<GameData>();
+		TitleScreen titleScreen = UnityEngine.Object.FindObjectOfType<TitleScreen>();
+		if (titleScreen != null)
+		{
+			s.Append(" title ").Append(titleScreen.title.transform.localScale.x.ToString("0.00", CultureInfo.InvariantCulture));
+		}
+		FrontEndGUI frontEnd = UnityEngine.Object.FindObjectOfType<FrontEndGUI>();
+		if (frontEnd != null && gameData != null)
+		{
+			FrontEndGUI.Menu menu = gameData.menuStack[gameData.menuStackDepth];
+			s.Append(' ').Append(menu).Append(' ').Append(gameData.menuItemHighlighted[(int)menu]);
+			if (menu == FrontEndGUI.Menu.OptionsMenu)
+			{
+				s.Append(" | Sound ").Append(gameData.soundEffectsOn ? "On" : "Off").Append(", Music ").Append(gameData.musicSetting)
+					.Append(", Save Replays ").Append(gameData.replaySaveSetting).Append(", One Entry/Name ").Append(gameData.oneRecordEntryPerGamerTag ? "On" : "Off")
+					.Append(", Post Online ").Append(gameData.anyPlayerPostsOnlineRecord ? "Anyone" : "Named").Append(", Edge Markers ").Append(gameData.edgeMarkersOn ? "On" : "Off")
+					.Append(", Look Ahead ").Append(gameData.lookAhead);
+			}
+			if (menu == FrontEndGUI.Menu.RecordsMissionRecordMenu || menu == FrontEndGUI.Menu.RecordsRaceRecordMenu || menu == FrontEndGUI.Menu.LevelMenu)
+			{
+				s.Append(" | ").Append(gameData.GetLevelName(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex));
+			}
+			if (frontEnd.leaderboardOSD.showingLeaderboard)
+			{
+				s.Append(" | leaderboard ").Append(frontEnd.leaderboardOSD.headerPixelText.text);
+			}
+			if (frontEnd.creditsView.gameObject.activeSelf)
+			{
+				s.Append(" | credits at ").Append(frontEnd.creditsView.transform.position.y.ToString("0", CultureInfo.InvariantCulture));
+			}
+		}
+		GameEngine engine = UnityEngine.Object.FindObjectOfType<GameEngine>();
+		if (engine != null)
+		{
+			s.Append(' ').Append(engine.gameSetup.gameMode).Append(' ').Append(engine.gameState).Append(" frame ").Append(engine.frame);
+			Ship[] ships = engine.shipManager != null ? engine.shipManager.shipArray : null;
+			for (int i = 0; ships != null && i < ships.Length && i < GameData.maxPlayers; i++)
+			{
+				if (GameData.players[i].playing)
+				{
+					s.Append(" | P").Append(i + 1).Append(' ').Append(ships[i].x).Append(',').Append(ships[i].y)
+						.Append(" lives ").Append(ships[i].lives).Append(" score ").Append(GameData.players[i].levelScore);
+				}
+			}
+		}
+		if (Host.QuitRequested)
+		{
+			s.Append(" quit");
+		}
+		return s.ToString();
+	}
+}

@@ -1,0 +1,6 @@
+public enum PodState
+{
+	Inactive,
+	Active,
+	SeekingShip
+}

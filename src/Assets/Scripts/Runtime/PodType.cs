@@ -1,0 +1,19 @@
+public enum PodType
+{
+	TripleShot,
+	Backshot,
+	LaserFire,
+	AutoFire,
+	Mines,
+	RepairDamage,
+	ClearPowerups,
+	OneShot,
+	ReverseSteer,
+	HighGravity,
+	ReverseGravity,
+	ExtraLife,
+	LoseALife,
+	SpiralFire,
+	Invulnerability,
+	Blank
+}

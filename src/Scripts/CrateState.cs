@@ -1,0 +1,9 @@
+public enum CrateState
+{
+	Out,
+	Dropping,
+	Collecting,
+	Collected,
+	ReturningToBase,
+	ReturnedToBase
+}

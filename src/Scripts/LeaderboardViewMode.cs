@@ -1,0 +1,8 @@
+public enum LeaderboardViewMode
+{
+	Local,
+	Global,
+	AroundUser,
+	Friends,
+	Num
+}

@@ -1,0 +1,11 @@
+public enum GameResult
+{
+	NotYetSet,
+	First,
+	Second,
+	Third,
+	Fourth,
+	JointFirst,
+	JointSecond,
+	JointThird
+}

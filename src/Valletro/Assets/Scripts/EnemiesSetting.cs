@@ -1,0 +1,7 @@
+public enum EnemiesSetting
+{
+	Off,
+	TurretsOnly,
+	All,
+	Num
+}

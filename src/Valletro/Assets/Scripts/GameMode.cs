@@ -1,0 +1,8 @@
+public enum GameMode
+{
+	MissionCoop,
+	MissionVersus,
+	Race,
+	Dogfight,
+	PodHunter
+}

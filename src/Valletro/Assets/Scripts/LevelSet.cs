@@ -1,0 +1,8 @@
+public enum LevelSet
+{
+	Invalid = -1,
+	Mission,
+	Race,
+	Dogfight,
+	Gravitation
+}

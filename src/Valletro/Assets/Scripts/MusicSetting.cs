@@ -1,0 +1,7 @@
+public enum MusicSetting
+{
+	Off,
+	MenusOnly,
+	All,
+	Num
+}

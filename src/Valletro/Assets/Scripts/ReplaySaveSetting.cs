@@ -1,0 +1,7 @@
+public enum ReplaySaveSetting
+{
+	Off,
+	Small,
+	All,
+	Num
+}
