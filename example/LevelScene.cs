@@ -16,7 +16,7 @@ public static class LevelScene
 	public const int shipOffsetX = 12;
 	public static readonly int[] crateOffsetX = { 56, 76 };
 	public const int gateGap = 40;
-	public static readonly int[] gateY = { 64, 128, 192 };
+	public static readonly int[] gateY = { 56, 104, 152 };
 	public static readonly int[] podY = { 48, 80, 112 };
 	public static readonly PodType[] podTypes = { PodType.ExtraLife, PodType.TripleShot, PodType.Mines };
 	public static readonly Enemy.EnemyType[] enemyTypes = { Enemy.EnemyType.QuadShield, Enemy.EnemyType.FastBall, Enemy.EnemyType.SlowBall, Enemy.EnemyType.Turret };

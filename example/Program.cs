@@ -5,6 +5,7 @@
 //   type TEXT                                   each character typed as a key press
 //   touch X Y N                                 a finger held at screen point X, Y for N frames, then lifted
 //   wait N                                      N frames with nothing pressed
+//   controllers NAME, NAME...                   the controllers the host reports (Input.GetJoystickNames); "Keyboard" is the keyboard
 // End of input ends the program, as does Application.Quit.
 using System;
 using System.Globalization;
@@ -59,6 +60,9 @@ public static class Program
 					Press(Key(c), 1, c.ToString());
 				}
 				return true;
+			case "controllers":
+				Host.SetJoystickNames(line.Substring(words[0].Length).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
+				return true;
 			case "touch":
 				if (words.Length != 4 || !float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
 					|| !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out y) || !int.TryParse(words[3], out frames)) return false;
@@ -103,6 +107,29 @@ public static class Program
 		return c < 128 && Enum.IsDefined(typeof(KeyCode), key) ? key : KeyCode.None;
 	}
 
+	// A leaderboard row's score or race time, read back from the digit sprites it shows.
+	static string Shown(LeaderboardRowOSD row)
+	{
+		StringBuilder s = new StringBuilder();
+		if (row.scoreOSD.gameObject.activeSelf)
+		{
+			SpriteRenderer[] digits = row.scoreOSD.GetComponentsInChildren<SpriteRenderer>(true);
+			for (int i = 8; i >= 0; i--)
+			{
+				int digit = Array.IndexOf(row.scoreOSD.spritesDigit, digits[i].sprite);
+				s.Append(digit >= 0 ? digit.ToString() : "");
+			}
+			return s.ToString();
+		}
+		TimeOSD time = row.timeOSD;
+		foreach (SpriteRenderer sr in new[] { time.srTime_Minute_Tens, time.srTime_Minute_Units, time.srColon, time.srTime_Seconds_Tens, time.srTime_Seconds_Units, time.srPeriod, time.srTime_Split_Tenths, time.srTime_Split_Hundredths })
+		{
+			int digit = Array.IndexOf(time.spritesDigit, sr.sprite);
+			s.Append(digit >= 0 ? digit.ToString() : sr.sprite == null ? "" : sr.sprite == time.spriteColon ? ":" : sr.sprite == time.spritePeriod ? "." : "-");
+		}
+		return s.ToString();
+	}
+
 	// The scene; in the front end the menu and its highlighted item (and the options in the options menu);
 	// in a level the game's mode, state and frame and each playing ship's position, lives and score.
 	public static string Status()
@@ -134,11 +161,24 @@ public static class Program
 			if (frontEnd.leaderboardOSD.showingLeaderboard)
 			{
 				s.Append(" | leaderboard ").Append(frontEnd.leaderboardOSD.headerPixelText.text);
+				foreach (LeaderboardRowOSD row in frontEnd.leaderboardOSD.goLeaderboard.GetComponentsInChildren<LeaderboardRowOSD>())
+				{
+					if (row.gamerTagsPixelText.text.Length > 0)
+					{
+						s.Append(" | ").Append(row.rankPixelText.text).Append(row.rankPixelText.text.Length > 0 ? " " : "").Append(Shown(row))
+							.Append(' ').Append(row.gamerTagsPixelText.text.Replace('\n', '+')).Append(row.replayOrNumLevelsPixelText.text.Length > 0 ? " (" + row.replayOrNumLevelsPixelText.text + ")" : "");
+					}
+				}
 			}
 			if (frontEnd.creditsView.gameObject.activeSelf)
 			{
 				s.Append(" | credits at ").Append(frontEnd.creditsView.transform.position.y.ToString("0", CultureInfo.InvariantCulture));
 			}
+		}
+		Board board = UnityEngine.Object.FindObjectOfType<Board>();
+		if (board != null)
+		{
+			s.Append(' ').Append(board.textMain.text).Append(" | ").Append(board.textP1.text).Append(" | ").Append(board.textP2.text);
 		}
 		GameEngine engine = UnityEngine.Object.FindObjectOfType<GameEngine>();
 		if (engine != null)

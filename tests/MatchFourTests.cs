@@ -13,7 +13,6 @@ public class MatchFourTests
 	public void F4OpensMatchFourWherePlayerOneWinsAColumnThenEscapeGoesBack()
 	{
 		TestSetup.Start();
-		Host.RegisterScene("MatchFour", MatchFourScene.Build);
 		Host.LoadFirstScene("FrontEnd");
 		Program.Run(2);
 		Program.Command("F4");
@@ -42,7 +41,6 @@ public class MatchFourTests
 	public void TheWinCheckFindsRowsColumnsAndBothDiagonalsAndNothingElse()
 	{
 		TestSetup.Start();
-		Host.RegisterScene("MatchFour", MatchFourScene.Build);
 		Host.LoadFirstScene("MatchFour");
 		Program.Run(1);
 		board = Object.FindObjectOfType<Board>();

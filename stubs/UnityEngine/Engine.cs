@@ -13,7 +13,11 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (persistentPath == null) persistentPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SuperGrav");
+				if (persistentPath == null)
+				{
+					string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+					persistentPath = Path.Combine(local, "SuperGrav");
+				}
 				Directory.CreateDirectory(persistentPath);
 				return persistentPath;
 			}

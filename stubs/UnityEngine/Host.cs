@@ -33,8 +33,12 @@ namespace UnityEngine
 		// and the frame goes on, as in Unity; set ThrowExceptions to let them through instead.
 		public static bool ThrowExceptions;
 		public static readonly List<Exception> Errors = new List<Exception>();
-		// Where Debug.Log, LogWarning and LogError write; null writes nothing.
+		// Where Debug.Log and Debug.LogError write; null writes nothing.
 		public static TextWriter Log;
+		// A user the sign-in service has signed in (null: nobody, as in the program); the service still answers every request false.
+		public static string SignedInUserName;
+		// What the game sent to the service, a line each: "ReportScore board score", "ReportProgress achievement percent".
+		public static readonly List<string> SocialReports = new List<string>();
 
 		public static bool QuitRequested { get; private set; }
 		public static event Action Quit;
@@ -51,11 +55,14 @@ namespace UnityEngine
 		// before any Awake, which then runs (with OnEnable) on everything active, in creation order.
 		public static void Build(Action build)
 		{
-			bool outer = !building;
+			if (building)
+			{
+				build();
+				return;
+			}
 			building = true;
 			try { build(); }
-			finally { if (outer) building = false; }
-			if (!outer) return;
+			finally { building = false; }
 			for (int i = 0; i < behaviours.Count; i++) RefreshBehaviour(behaviours[i]);
 		}
 
@@ -84,7 +91,7 @@ namespace UnityEngine
 		public static void RunFrame()
 		{
 			frameCount++;
-			time += FrameTime;
+			time = frameCount * FrameTime;
 			Input.BeginFrame();
 			for (int i = 0; i < behaviours.Count; i++)
 			{
@@ -125,6 +132,7 @@ namespace UnityEngine
 			invokes.Clear();
 			destroyQueue.Clear();
 			pendingScene = null;
+			building = false;
 			activeScene = "";
 			frameCount = 0;
 			time = 0f;
@@ -135,6 +143,8 @@ namespace UnityEngine
 			Cursor.visible = true;
 			GUI.skin = new GUISkin();
 			PlayerPrefs.Unload();
+			SignedInUserName = null;
+			SocialReports.Clear();
 		}
 
 		// Input, as it stands for the frames that follow.

@@ -1,0 +1,247 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class RecordsTests
+{
+	static MissionRecord Mission(int score, int stars, string gamerTags)
+	{
+		MissionRecord record;
+		record.score = score;
+		record.stars = stars;
+		record.numPlayers = 1;
+		record.gamerTags = gamerTags;
+		return record;
+	}
+
+	static RaceRecord Race(int raceTime, string gamerTag)
+	{
+		RaceRecord record;
+		record.raceTime = raceTime;
+		record.gamerTag = gamerTag;
+		record.numPlayers = 1;
+		record.gamerTags = null;
+		return record;
+	}
+
+	// As if the program were started (again) with its data in path, straight into the front end.
+	static GameData StartFrontEnd(string path)
+	{
+		TestSetup.Restart(path);
+		Host.LoadFirstScene("FrontEnd");
+		Program.Run(2);
+		return GameData.Instance;
+	}
+
+	static string Menu(GameData gameData)
+	{
+		FrontEndGUI.Menu menu = gameData.menuStack[gameData.menuStackDepth];
+		return menu + " " + gameData.menuItemHighlighted[(int)menu];
+	}
+
+	// Moves the highlight down to the item and selects it.
+	static void Select(GameData gameData, int item)
+	{
+		for (int i = 0; i < 10 && gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]] != item; i++)
+		{
+			Program.Command("DownArrow");
+		}
+		Program.Command("Return");
+	}
+
+	[Fact]
+	public void RecordsArePostedInOrderWithOneEntryPerNameAndKeptInRecordsDat()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+
+		Assert.Equal(0, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(500, 1, "Ann")));
+		Assert.Equal(0, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(900, 2, "Bob")));
+		Assert.Equal(2, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(400, 1, "Ann")));
+		gameData.oneRecordEntryPerGamerTag = true;
+		Assert.Equal(-1, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(450, 1, "Ann")));
+		Assert.Equal(1, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(700, 3, "Ann")));
+
+		Assert.Equal(0, gameData.PostRaceRecord(LevelSet.Gravitation, 4, Race(3000, "Ann")));
+		Assert.Equal(0, gameData.PostRaceRecord(LevelSet.Gravitation, 4, Race(2500, "Bob")));
+		Assert.Equal(1, gameData.PostRaceRecord(LevelSet.Gravitation, 4, Race(2800, "Ann")));
+		Assert.Equal(-1, gameData.PostRaceRecord(LevelSet.Gravitation, 4, Race(2900, "Ann")));
+		Assert.Equal(2, gameData.PostRaceRecord(LevelSet.Gravitation, 4, Race(2900, "Cid")));
+		Assert.Equal(0, gameData.PostRaceRecord(LevelSet.Race, 4, Race(5000, "Dee")));
+		gameData.SaveRecords();
+		Assert.True(File.Exists(Path.Combine(path, "Records.dat")));
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(new[] { "Bob 900 2", "Ann 700 3", "Ann 400 1", " 0 0" }, new[] { 0, 1, 2, 3 }.Select(i =>
+		{
+			MissionRecord r = gameData.GetMissionRecord(LevelSet.Mission, 2, i);
+			return r.gamerTags + " " + r.score + " " + r.stars;
+		}));
+		Assert.Equal(new[] { "Bob 2500", "Ann 2800", "Cid 2900", " " + int.MaxValue }, new[] { 0, 1, 2, 3 }.Select(i =>
+		{
+			RaceRecord r = gameData.GetRaceRecord(LevelSet.Gravitation, 4, i);
+			return r.gamerTag + " " + r.raceTime;
+		}));
+		Assert.Equal(5000, gameData.GetRaceRecord(LevelSet.Race, 4).raceTime);
+		Assert.Equal(int.MaxValue, gameData.GetRaceRecord(LevelSet.Race, 3).raceTime);
+		Assert.Contains("Cid", gameData.usedGamerTags);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void RecordsSavedByANewerVersionAreClearedAtTheNextStart()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(500, 1, "Ann"));
+		gameData.SaveRecords();
+		Assert.Equal(GameData.recordsVersion, PlayerPrefs.GetInt("RecordsVersion"));
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(500, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
+		PlayerPrefs.SetInt("RecordsVersion", GameData.recordsVersion + 1);
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(0, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void OverallMissionRecordComesFromTheTopOfEachLevelRecord()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(6000, 3, "Ann"));
+		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(1000, 1, "Bob"));
+		gameData.PostMissionRecord(LevelSet.Mission, 1, Mission(3500, 2, "Bob"));
+		gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(1200, 1, "Ann"));
+
+		OverallMissionRecord overall = gameData.GetOverallMissionRecord();
+		Assert.Equal(6000 + 3500 + 1200, overall.score);
+		Assert.Equal(0, overall.stars);
+		Assert.Equal(3, overall.numLevelsCompleted);
+		Assert.Equal(2, overall.numLevelsCleared);
+		Assert.Equal(1, overall.numLevelsAced);
+		Assert.Equal("3", gameData.GetNumLevelsForNextStarAsString(overall.numLevelsCompleted, overall.numLevelsCleared, overall.numLevelsAced));
+
+		for (int i = 3; i < GameData.numLevelsTotalForLevelSet[(int)LevelSet.Mission]; i++)
+		{
+			gameData.PostMissionRecord(LevelSet.Mission, i, Mission(3000, 2, "Ann"));
+		}
+		overall = gameData.GetOverallMissionRecord();
+		Assert.Equal(1, overall.stars);
+		Assert.Equal(27, overall.numLevelsCompleted);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ClearTwoToTenKeepsTheTopEntryAndClearTopTenClearsAllAndDeletesTheReplay()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		for (int i = 1; i <= 3; i++)
+		{
+			gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(1000 * i, 1, "P" + i));
+			gameData.PostRaceRecord(LevelSet.Race, 0, Race(3000 + i, "P" + i));
+		}
+		gameData.SaveRecords();
+		File.WriteAllBytes(Path.Combine(path, "Mission1.rpl"), new byte[] { 1 });
+		File.WriteAllBytes(Path.Combine(path, "Race1.rpl"), new byte[] { 1 });
+
+		gameData = StartFrontEnd(path);
+		Assert.True(gameData.missionReplayIsAvailable[0]);
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Assert.Equal("RecordsMissionRecordMenu 0", Menu(gameData));
+		Assert.Equal("Mission 1", gameData.GetLevelName(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex));
+		Select(gameData, 2);
+		Assert.Equal("RecordsClearRecordConfirmationMenu 0", Menu(gameData));
+		Select(gameData, 0);
+		Assert.Equal("RecordsMissionRecordMenu 2", Menu(gameData));
+		Assert.Equal(2000, gameData.GetMissionRecord(LevelSet.Mission, 0, 1).score);
+		Select(gameData, 2);
+		Select(gameData, 1);
+		Assert.Equal("RecordsMissionRecordMenu 0", Menu(gameData));
+		Assert.Equal(new[] { 3000, 0 }, new[] { 0, 1 }.Select(i => gameData.GetMissionRecord(LevelSet.Mission, 0, i).score));
+		Assert.True(File.Exists(Path.Combine(path, "Mission1.rpl")));
+		Select(gameData, 2);
+		Select(gameData, 2);
+		Assert.Equal(0, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
+		Assert.Null(gameData.GetMissionRecord(LevelSet.Mission, 0).gamerTags);
+		Assert.False(File.Exists(Path.Combine(path, "Mission1.rpl")));
+		Assert.False(gameData.missionReplayIsAvailable[0]);
+
+		Program.Command("Escape");
+		Program.Command("Escape");
+		Assert.Equal("RecordsGameModeMenu 0", Menu(gameData));
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Assert.Equal("RecordsRaceRecordMenu 0", Menu(gameData));
+		Assert.Equal("Race 1", gameData.GetLevelName(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex));
+		Select(gameData, 2);
+		Select(gameData, 1);
+		Assert.Equal(new[] { 3001, int.MaxValue }, new[] { 0, 1 }.Select(i => gameData.GetRaceRecord(LevelSet.Race, 0, i).raceTime));
+		Assert.True(File.Exists(Path.Combine(path, "Race1.rpl")));
+		Select(gameData, 2);
+		Select(gameData, 2);
+		Assert.Equal(int.MaxValue, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
+		Assert.False(File.Exists(Path.Combine(path, "Race1.rpl")));
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(0, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
+		Assert.Equal(int.MaxValue, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ClearRunningKeepsOrClearsTheRunningMissionRecord()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		for (int i = 1; i <= 3; i++)
+		{
+			RunningMissionRecord running = gameData.GetRunningMissionRecord(9);
+			running.score = 1000 * i;
+			running.numLevelsCompleted = i;
+			running.numPlayers = 1;
+			running.gamerTags = "P" + i;
+			gameData.PostRunningMissionRecord(running);
+		}
+		gameData.SaveRecords();
+		Assert.Equal(new[] { 3000, 2000, 1000 }, new[] { 0, 1, 2 }.Select(i => gameData.GetRunningMissionRecord(i).score));
+
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Assert.Equal("RecordsOverallAndRunningMissionRecordMenu 0", Menu(gameData));
+		Select(gameData, 1);
+		Assert.True(gameData.showLeaderboard);
+		Assert.True(gameData.showOverallLeaderboard);
+		Select(gameData, 1);
+		Assert.False(gameData.showOverallLeaderboard);
+		Select(gameData, 2);
+		Assert.Equal("RecordsClearRunningRecordConfirmationMenu 0", Menu(gameData));
+		Select(gameData, 1);
+		Assert.Equal("RecordsOverallAndRunningMissionRecordMenu 0", Menu(gameData));
+		Assert.Equal(new[] { 3000, 0 }, new[] { 0, 1 }.Select(i => gameData.GetRunningMissionRecord(i).score));
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal("P3", gameData.GetRunningMissionRecord(0).gamerTags);
+		Assert.Equal(0, gameData.GetRunningMissionRecord(1).score);
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 1);
+		Select(gameData, 1);
+		Select(gameData, 2);
+		Assert.Equal("RecordsClearRunningRecordConfirmationMenu 0", Menu(gameData));
+		Select(gameData, 2);
+		Assert.Equal("RecordsOverallAndRunningMissionRecordMenu 0", Menu(gameData));
+		Assert.Equal(0, gameData.GetRunningMissionRecord(0).score);
+		Assert.Null(gameData.GetRunningMissionRecord(0).gamerTags);
+		Assert.Empty(Host.Errors);
+	}
+}
