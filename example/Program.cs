@@ -158,6 +158,17 @@ public static class Program
 			{
 				s.Append(" | ").Append(gameData.GetLevelName(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex));
 			}
+			if (menu == FrontEndGUI.Menu.LevelMenu || menu == FrontEndGUI.Menu.GameOptionsMenu)
+			{
+				s.Append(" | ").Append(gameData.gameSetupFrontEnd.gameMode).Append(' ').Append(Setup(gameData.gameSetupFrontEnd));
+			}
+			if (menu == FrontEndGUI.Menu.PlayerSetupMenu || menu == FrontEndGUI.Menu.PlayerHandicapMenu)
+			{
+				for (int i = 0; i < gameData.gameSetupFrontEnd.numPlayers; i++)
+				{
+					s.Append(" | ").Append(PlayerSummary(GameData.players[i]));
+				}
+			}
 			if (frontEnd.leaderboardOSD.showingLeaderboard)
 			{
 				s.Append(" | leaderboard ").Append(frontEnd.leaderboardOSD.headerPixelText.text);
@@ -183,14 +194,35 @@ public static class Program
 		GameEngine engine = UnityEngine.Object.FindObjectOfType<GameEngine>();
 		if (engine != null)
 		{
-			s.Append(' ').Append(engine.gameSetup.gameMode).Append(' ').Append(engine.gameState).Append(" frame ").Append(engine.frame);
+			s.Append(' ').Append(engine.gameSetup.gameMode).Append(' ').Append(engine.gameState).Append(engine.paused ? " paused" : "").Append(" frame ").Append(engine.frame)
+				.Append(" | ").Append(Setup(engine.gameSetup));
+			if (engine.gameSetup.gameMode == GameMode.Race)
+			{
+				s.Append(" | race time ").Append(engine.raceTime);
+			}
+			if (engine.gameState == GameState.GameOver && engine.gameSetup.gameMode == GameMode.MissionCoop)
+			{
+				s.Append(" | mission score ").Append(engine.currentMissionRecord.score).Append(" stars ").Append(engine.currentMissionRecord.stars);
+			}
 			Ship[] ships = engine.shipManager != null ? engine.shipManager.shipArray : null;
 			for (int i = 0; ships != null && i < ships.Length && i < GameData.maxPlayers; i++)
 			{
 				if (GameData.players[i].playing)
 				{
-					s.Append(" | P").Append(i + 1).Append(' ').Append(ships[i].x).Append(',').Append(ships[i].y)
+					s.Append(" | ").Append(PlayerSummary(GameData.players[i])).Append(' ').Append(ships[i].x).Append(',').Append(ships[i].y)
 						.Append(" lives ").Append(ships[i].lives).Append(" score ").Append(GameData.players[i].levelScore);
+					if (engine.gameSetup.gameMode == GameMode.Race)
+					{
+						s.Append(" lap ").Append(ships[i].lap).Append(" time ").Append(ships[i].raceTime);
+					}
+					if (engine.gameSetup.gameMode == GameMode.PodHunter)
+					{
+						s.Append(" pods to collect ").Append(ships[i].numPodsStillToCollect);
+					}
+					if (GameData.players[i].gameResult != GameResult.NotYetSet)
+					{
+						s.Append(' ').Append(GameData.players[i].gameResult);
+					}
 				}
 			}
 		}
@@ -199,5 +231,28 @@ public static class Program
 			s.Append(" quit");
 		}
 		return s.ToString();
+	}
+
+	// A game's setup but its mode: level, players and the options.
+	static string Setup(GameSetup g)
+	{
+		return GameData.levelSetLevelPrefix[(int)g.levelSet] + (g.levelIndex + 1) + ", players " + g.numPlayers
+			+ ", laps " + g.numLapsInRace + ", lives " + g.numLives + ", to collect " + g.numPodsToCollect + ", crates " + g.numCrates
+			+ ", enemies " + g.enemiesSetting + ", weapons " + OnOff(g.weaponsOn) + ", pods " + OnOff(g.podsOn) + ", collisions " + OnOff(g.shipCollisionsOn);
+	}
+
+	// A player's number, name, colour, difficulty and handicaps (weight, then the spawn powerups that are on).
+	static string PlayerSummary(Player p)
+	{
+		string handicaps = (p.handicapOptionPowerupTripleShot ? " TripleShot" : "") + (p.handicapOptionPowerupBackshot ? " Backshot" : "")
+			+ (p.handicapOptionPowerupAutoFire ? " AutoFire" : "") + (p.handicapOptionPowerupMines ? " Mines" : "") + (p.handicapOptionPowerupOneShot ? " OneShot" : "")
+			+ (p.handicapOptionPowerupReverseSteer ? " ReverseSteer" : "") + (p.handicapOptionPowerupReverseGravity ? " ReverseGravity" : "")
+			+ (p.handicapOptionPowerupHighGravity ? " HighGravity" : "");
+		return "P" + ((int)p.index + 1) + " '" + p.gamerTag + "' " + p.playerColor + " " + p.difficulty + " weight " + p.handicapOptionWeightHandicap + handicaps;
+	}
+
+	static string OnOff(bool on)
+	{
+		return on ? "On" : "Off";
 	}
 }

@@ -50,6 +50,48 @@ public class RecordsTests
 		Program.Command("Return");
 	}
 
+	// From the main menu: one player, Race, Race 1, three laps, start.
+	static GameEngine StartRace1(GameData gameData)
+	{
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Assert.Equal("LevelMenu 3", Menu(gameData));
+		Assert.Equal(3, gameData.gameSetupFrontEnd.numLapsInRace);
+		Select(gameData, 3);
+		Select(gameData, 0);
+		Assert.Equal("Race1", Host.ActiveSceneName);
+		return Object.FindObjectOfType<GameEngine>();
+	}
+
+	// Player 1 flies up through the three gates and drops back below the first, three times, then lands.
+	static Ship FlyRace(GameEngine engine)
+	{
+		Ship ship = engine.shipManager.shipArray[0];
+		bool up = true;
+		for (int i = 0; i < 6000 && engine.gameState < GameState.GameOver; i++)
+		{
+			if (engine.gameState == GameState.WaitingForStart || engine.gameState == GameState.GameOn)
+			{
+				up = up ? ship.y < 165 : ship.y < 40;
+				bool thrust = ship.HasFinished() ? ship.vy < -700 : up || ship.vy < -2000;
+				if (thrust)
+				{
+					Host.PressKey(KeyCode.I);
+				}
+				else
+				{
+					Host.ReleaseKey(KeyCode.I);
+				}
+			}
+			Program.Run(1);
+		}
+		Host.ReleaseKey(KeyCode.I);
+		return ship;
+	}
+
 	[Fact]
 	public void RecordsArePostedInOrderWithOneEntryPerNameAndKeptInRecordsDat()
 	{
@@ -242,6 +284,110 @@ public class RecordsTests
 		Assert.Equal("RecordsOverallAndRunningMissionRecordMenu 0", Menu(gameData));
 		Assert.Equal(0, gameData.GetRunningMissionRecord(0).score);
 		Assert.Null(gameData.GetRunningMissionRecord(0).gamerTags);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AThreeLapRaceTimeIsPostedAtGameOverAndShownUnderRecordsAfterARestart()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		GameData.players[0].gamerTag = "Ann";
+		GameEngine engine = StartRace1(gameData);
+		Ship ship = FlyRace(engine);
+		Assert.Equal(GameState.GameOver, engine.gameState);
+		Assert.True(ship.HasFinished());
+		Assert.Equal(ship.raceTime, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
+		Assert.Equal("Ann", gameData.GetRaceRecord(LevelSet.Race, 0).gamerTag);
+		Assert.Empty(Host.SocialReports);
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(ship.raceTime, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Select(gameData, 1);
+		Select(gameData, 0);
+		Assert.Equal("RecordsRaceRecordMenu 0", Menu(gameData));
+		Select(gameData, 1);
+		Assert.Contains("| leaderboard Local | Race 1 | 1 " + (ship.raceTime / 3600) + ":" + (ship.raceTime / 60 % 60).ToString("00") + ".", Program.Status());
+		Assert.Contains(" Ann", Program.Status());
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AchievementsEarnedInARaceAreQueuedThenReportedAndTheServiceSaysNo()
+	{
+		TestSetup.Start();
+		Host.SignedInUserName = "Ann";
+		Host.LoadFirstScene("FrontEnd");
+		Program.Run(2);
+		GameData gameData = GameData.Instance;
+		Assert.True(gameData.APlayerIsSignedIn());
+		GameEngine engine = StartRace1(gameData);
+		Ship ship = FlyRace(engine);
+		Assert.Equal(GameState.GameOver, engine.gameState);
+		Assert.Equal(new[] { "ReportScore LEADERBOARD_ID_PREFIXIA " + ship.raceTime * 100 / 60 * 10 }, Host.SocialReports);
+
+		Program.Run(10);
+		Assert.Equal(new[]
+		{
+			"ReportProgress ACHIEVEMENT_ID_PREFIXRQ 100",
+			"ReportProgress ACHIEVEMENT_ID_PREFIXRg " + (100.0 / 27).ToString(System.Globalization.CultureInfo.InvariantCulture),
+			"ReportProgress ACHIEVEMENT_ID_PREFIXRw 100",
+			"ReportProgress ACHIEVEMENT_ID_PREFIXSA " + (100.0 / 27).ToString(System.Globalization.CultureInfo.InvariantCulture)
+		}, Host.SocialReports.Skip(1));
+		Assert.False(gameData.achievements.AchievementAchieved(Achievements.AchievementID.ChequeredFlag));
+		Assert.Equal(0, gameData.achievements.GetAchievementProgress(Achievements.AchievementID.TimeBandit));
+		Assert.Equal(ship.raceTime, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AMissionCoopLevelIsPostedAndTheRunningRecordAddsUpTheRunWhenItIsQuit()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = StartFrontEnd(path);
+		UnityEngine.Random.InitState(1);
+		gameData.gameSetupFrontEnd.enemiesSetting = EnemiesSetting.Off;
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Select(gameData, 0);
+		Assert.Equal("LevelMenu 2", Menu(gameData));
+		Select(gameData, 2);
+		Assert.Equal("Mission1", Host.ActiveSceneName);
+		foreach (string command in new[] { "hold I 12", "hold D 6", "hold I 25", "hold A 6", "wait 300", "hold I 12", "hold A 6", "hold I 25", "hold D 6", "wait 300" })
+		{
+			Program.Command(command);
+		}
+		GameEngine engine = Object.FindObjectOfType<GameEngine>();
+		Assert.Equal(GameState.GameOver, engine.gameState);
+		MissionRecord level1 = gameData.GetMissionRecord(LevelSet.Mission, 0);
+		Assert.Equal(1, level1.stars);
+		Assert.True(level1.score > 1000);
+		Assert.Equal("Player 1", level1.gamerTags);
+		Assert.Equal(level1.score, gameData.GetOverallMissionRecord().score);
+		Assert.Equal(0, gameData.GetRunningMissionRecord().score);
+
+		Program.Command("wait 180");
+		Program.Command("Return");
+		Assert.Equal("Mission2", Host.ActiveSceneName);
+		Program.Command("Escape");
+		Program.Command("UpArrow");
+		Program.Command("Return");
+		Program.Command("DownArrow");
+		Program.Command("Return");
+		Assert.Equal("FrontEnd", Host.ActiveSceneName);
+		RunningMissionRecord running = gameData.GetRunningMissionRecord();
+		Assert.Equal(level1.score, running.score);
+		Assert.Equal(1, running.numLevelsCompleted);
+		Assert.Equal(0, running.stars);
+		Assert.Equal("Player 1", running.gamerTags);
+
+		gameData = StartFrontEnd(path);
+		Assert.Equal(level1.score, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
+		Assert.Equal(level1.score, gameData.GetRunningMissionRecord().score);
+		Assert.True(gameData.missionReplayIsAvailable[0]);
 		Assert.Empty(Host.Errors);
 	}
 }
