@@ -1,7 +1,7 @@
 // The start: plays Unity's part for SuperGrav. It registers the scenes, loads the title screen, runs frames at 60 a second
 // and reads one command a line from standard input, printing one status line after each:
 //   KEY (Return, Escape, UpArrow, I, F4, ...)   pressed for one frame, then released for one
-//   hold KEY N                                  held for N frames, then released for one
+//   hold KEY N                                  held for N frames, then released for one (KEY+KEY...: held together)
 //   type TEXT                                   each character typed as a key press
 //   touch X Y N                                 a finger held at screen point X, Y for N frames, then lifted
 //   wait N                                      N frames with nothing pressed
@@ -51,8 +51,16 @@ public static class Program
 				Run(frames);
 				return true;
 			case "hold":
-				if (words.Length != 3 || !Key(words[1], out key) || !int.TryParse(words[2], out frames)) return false;
-				Press(key, frames, "");
+				string[] names = words.Length == 3 ? words[1].Split('+') : new string[] { "" };
+				KeyCode[] keys = new KeyCode[names.Length];
+				for (int i = 0; i < names.Length; i++)
+				{
+					if (!Key(names[i], out keys[i])) return false;
+				}
+				if (!int.TryParse(words[2], out frames)) return false;
+				for (int i = 0; i < keys.Length - 1; i++) Host.PressKey(keys[i]);
+				Press(keys[keys.Length - 1], frames, "");
+				for (int i = 0; i < keys.Length - 1; i++) Host.ReleaseKey(keys[i]);
 				return true;
 			case "type":
 				foreach (char c in line.Substring(4).TrimStart())
