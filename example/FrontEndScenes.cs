@@ -84,9 +84,29 @@ public static class FrontEndScenes
 			gui.playerHandicap[i] = PlayerHandicapBox(root, i);
 		}
 		gui.edgeBorderSet = Blank.Add<EdgeBorderSet>(root, "EdgeBorderSet", Blank.Fill);
-		gui.demoReplaysPrefab = Host.CreatePrefab("DemoReplays").AddComponent<DemoReplays>();
+		gui.demoReplaysPrefab = DemoReplaysPrefab();
 		Blank.Fill(gui);
 		cameraObject.SetActive(true);
+	}
+
+	// The demos are replays that the program recorded (example/Demos: each .txt says how), shipped beside it.
+	// TitleDemo's level set is Invalid, so it plays in the TitleDemo scene.
+	static DemoReplays DemoReplaysPrefab()
+	{
+		TextAsset titleDemo = Demo("TitleDemo");
+		TextAsset mission1 = Demo("Mission1");
+		TextAsset race1 = Demo("Race1");
+		DemoReplays demoReplays = Host.CreatePrefab("DemoReplays").AddComponent<DemoReplays>();
+		demoReplays.attractModeDemoReplays = new TextAsset[] { titleDemo, mission1, race1 };
+		demoReplays.missionDemoReplays = new TextAsset[] { mission1 };
+		demoReplays.raceDemoReplays = new TextAsset[] { race1 };
+		demoReplays.postCreditsDemoReplays = new TextAsset[] { titleDemo };
+		return demoReplays;
+	}
+
+	static TextAsset Demo(string name)
+	{
+		return new TextAsset(System.IO.File.ReadAllBytes(System.IO.Path.Combine(System.AppContext.BaseDirectory, "Demos", name + ".rpl")));
 	}
 
 	// Also the prefab of InGameOSD's leaderboard.

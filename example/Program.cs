@@ -202,7 +202,8 @@ public static class Program
 		GameEngine engine = UnityEngine.Object.FindObjectOfType<GameEngine>();
 		if (engine != null)
 		{
-			s.Append(' ').Append(engine.gameSetup.gameMode).Append(' ').Append(engine.gameState).Append(engine.paused ? " paused" : "").Append(" frame ").Append(engine.frame)
+			s.Append(' ').Append(engine.gameSetup.gameMode).Append(' ').Append(engine.gameState).Append(engine.paused ? " paused" : "")
+				.Append(engine.replayManager.ReplayIsRunning() ? (engine.replayManager.ReplayIsDemo() ? " demo" : " replay") : "").Append(" frame ").Append(engine.frame)
 				.Append(" | ").Append(Setup(engine.gameSetup));
 			if (engine.gameSetup.gameMode == GameMode.Race)
 			{
@@ -244,7 +245,7 @@ public static class Program
 	// A game's setup but its mode: level, players and the options.
 	static string Setup(GameSetup g)
 	{
-		return GameData.levelSetLevelPrefix[(int)g.levelSet] + (g.levelIndex + 1) + ", players " + g.numPlayers
+		return (g.levelSet == LevelSet.Invalid ? "level set Invalid" : GameData.levelSetLevelPrefix[(int)g.levelSet] + (g.levelIndex + 1)) + ", players " + g.numPlayers
 			+ ", laps " + g.numLapsInRace + ", lives " + g.numLives + ", to collect " + g.numPodsToCollect + ", crates " + g.numCrates
 			+ ", enemies " + g.enemiesSetting + ", weapons " + OnOff(g.weaponsOn) + ", pods " + OnOff(g.podsOn) + ", collisions " + OnOff(g.shipCollisionsOn);
 	}
