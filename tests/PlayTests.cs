@@ -23,14 +23,6 @@ public class PlayTests
 		return Object.FindObjectOfType<GameEngine>();
 	}
 
-	static void Commands(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Assert.True(Program.Command(line), line);
-		}
-	}
-
 	static Ship Ship(GameEngine engine, int playerIndex)
 	{
 		return engine.shipManager.shipArray[playerIndex];
@@ -45,9 +37,9 @@ public class PlayTests
 		Ship ship = Ship(engine, 0);
 		Assert.Equal(Player.Index.Player2, ship.onBase);
 
-		Commands("hold I 12", "hold D 6", "hold I 25", "hold A 6", "wait 300");
+		TestSetup.Commands("hold I 12", "hold D 6", "hold I 25", "hold A 6", "wait 300");
 		Assert.Equal(0, ship.cargoHold[0]);
-		Commands("hold I 12", "hold A 6", "hold I 25", "hold D 6", "wait 300");
+		TestSetup.Commands("hold I 12", "hold A 6", "hold I 25", "hold D 6", "wait 300");
 
 		Assert.Equal(GameState.GameOver, engine.gameState);
 		Assert.Equal(Player.Index.Player2, ship.onBase);
@@ -56,7 +48,7 @@ public class PlayTests
 		Assert.True(engine.currentMissionRecord.score > 250 + 1000);
 		Assert.Empty(Host.Errors);
 
-		Commands("wait 180", "Return");
+		TestSetup.Commands("wait 180", "Return");
 		Assert.Equal("Mission2", Host.ActiveSceneName);
 		Assert.Equal(1, GameData.Instance.currentRunningMissionRecord.numLevelsCompleted);
 	}
@@ -67,22 +59,22 @@ public class PlayTests
 		GameEngine engine = Play(GameMode.Race, LevelSet.Race, 1);
 		Ship ship = Ship(engine, 0);
 
-		Commands("wait 30");
+		TestSetup.Commands("wait 30");
 		Assert.Equal(GameState.RaceCountdown3, engine.gameState);
-		Commands("hold I 60", "wait 58");
+		TestSetup.Commands("hold I 60", "wait 58");
 		Assert.True(ship.landed);
 		Assert.Equal(GameState.WaitingForStart, engine.gameState);
-		Commands("hold I 100");
+		TestSetup.Commands("hold I 100");
 		Assert.Equal(GameState.GameOn, engine.gameState);
-		Commands("wait 20");
+		TestSetup.Commands("wait 20");
 		Assert.True(ship.HasFinished());
 		Assert.Equal(GameResult.First, GameData.players[0].gameResult);
 		int raceTime = ship.raceTime;
-		Commands("wait 60");
+		TestSetup.Commands("wait 60");
 		Assert.Equal(raceTime, ship.raceTime);
 		Assert.True(engine.raceTime > raceTime);
 
-		Commands("wait 600");
+		TestSetup.Commands("wait 600");
 		Assert.Equal(GameState.GameOver, engine.gameState);
 		Assert.Empty(Host.Errors);
 	}
@@ -92,7 +84,7 @@ public class PlayTests
 	{
 		GameEngine engine = Play(GameMode.Dogfight, LevelSet.Dogfight, 2, 1);
 
-		Commands("hold I 10", "hold D 18", "W", "hold A 18", "wait 300");
+		TestSetup.Commands("hold I 10", "hold D 18", "W", "hold A 18", "wait 300");
 		Assert.Equal(0, Ship(engine, 1).lives);
 		Assert.Equal(1, Ship(engine, 0).lives);
 		Assert.Equal(GameResult.First, GameData.players[0].gameResult);
@@ -107,13 +99,13 @@ public class PlayTests
 		GameEngine engine = Play(GameMode.PodHunter, LevelSet.Mission, 1);
 		Ship ship = Ship(engine, 0);
 
-		Commands("hold I 60");
+		TestSetup.Commands("hold I 60");
 		Assert.Equal(2, ship.numPodsStillToCollect);
-		Commands("hold I 30");
+		TestSetup.Commands("hold I 30");
 		Assert.Equal(0, ship.numPodsStillToCollect);
 		Assert.Equal(GameResult.First, GameData.players[0].gameResult);
 		Assert.Equal(GameState.GameOn, engine.gameState);
-		Commands("wait 500");
+		TestSetup.Commands("wait 500");
 		Assert.Equal(GameState.GameOver, engine.gameState);
 		Assert.Empty(Host.Errors);
 	}
@@ -123,20 +115,20 @@ public class PlayTests
 	public void PauseMenuResumesRestartsAndQuitsToTheFrontEnd()
 	{
 		GameEngine engine = Play(GameMode.Race, LevelSet.Race, 1);
-		Commands("wait 200", "Escape");
+		TestSetup.Commands("wait 200", "Escape");
 		Assert.True(engine.paused);
 		int frame = engine.frame;
-		Commands("wait 30");
+		TestSetup.Commands("wait 30");
 		Assert.Equal(frame, engine.frame);
-		Commands("Return", "wait 1");
+		TestSetup.Commands("Return", "wait 1");
 		Assert.False(engine.paused);
 
-		Commands("Escape", "DownArrow", "DownArrow", "Return", "wait 1");
+		TestSetup.Commands("Escape", "DownArrow", "DownArrow", "Return", "wait 1");
 		Assert.False(engine.paused);
 		Assert.True(engine.frame < 5);
 		Assert.Equal(GameState.RaceCountdownBegin, engine.gameState);
 
-		Commands("Escape", "UpArrow", "Return");
+		TestSetup.Commands("Escape", "UpArrow", "Return");
 		Assert.Equal("FrontEnd", Host.ActiveSceneName);
 		Assert.Empty(Host.Errors);
 	}
@@ -147,10 +139,10 @@ public class PlayTests
 	{
 		GameEngine engine = Play(GameMode.MissionCoop, LevelSet.Mission, 1);
 		GameData.Instance.currentRunningMissionRecord.numLevelsCompleted = 1;
-		Commands("Escape", "UpArrow", "Return");
+		TestSetup.Commands("Escape", "UpArrow", "Return");
 		Assert.True(engine.paused);
 		Assert.Equal("Mission1", Host.ActiveSceneName);
-		Commands("DownArrow", "Return");
+		TestSetup.Commands("DownArrow", "Return");
 		Assert.Equal("FrontEnd", Host.ActiveSceneName);
 		Assert.Empty(Host.Errors);
 	}
@@ -162,17 +154,17 @@ public class PlayTests
 		GameEngine engine = Play(GameMode.MissionCoop, LevelSet.Mission, 1);
 		Ship(engine, 0).lives = 1;
 		Ship(engine, 0).Explode();
-		Commands("wait 400");
+		TestSetup.Commands("wait 400");
 		Assert.Equal(GameState.GameOver, engine.gameState);
 		Assert.Equal(0, engine.currentMissionRecord.stars);
 
-		Commands("Backspace");
+		TestSetup.Commands("Backspace");
 		Assert.Equal(GameState.GameOn, engine.gameState);
 		Assert.Equal(6, Ship(engine, 0).lives);
 
 		Ship(engine, 0).lives = 1;
 		Ship(engine, 0).Explode();
-		Commands("wait 400", "Return");
+		TestSetup.Commands("wait 400", "Return");
 		Assert.Equal("TitleScreen", Host.ActiveSceneName);
 		Assert.Empty(Host.Errors);
 	}
@@ -184,13 +176,13 @@ public class PlayTests
 		Ship ship = Ship(engine, 1);
 		Assert.Equal(InputManager.InputType.Touchscreen, GameData.players[1].inputType);
 
-		Commands("touch 1215 65 40");
+		TestSetup.Commands("touch 1215 65 40");
 		Assert.False(ship.landed);
 		Assert.True(ship.y > 20);
-		Commands("touch 824 65 10");
+		TestSetup.Commands("touch 824 65 10");
 		Assert.True(ship.angle > 0);
 		Assert.True(engine.weaponManager.IsFirstBulletFreeForPlayer(Player.Index.Player2));
-		Commands("touch 1215 184 1");
+		TestSetup.Commands("touch 1215 184 1");
 		Assert.False(engine.weaponManager.IsFirstBulletFreeForPlayer(Player.Index.Player2));
 		Assert.True(Ship(engine, 0).landed);
 		Assert.Empty(Host.Errors);
@@ -204,11 +196,11 @@ public class PlayTests
 		GameEngine engine = Play(GameMode.PodHunter, LevelSet.Mission, 1);
 		Ship ship = Ship(engine, 0);
 
-		Commands("hold I 8", "wait 60");
+		TestSetup.Commands("hold I 8", "wait 60");
 		Assert.True(ship.landed);
 		Assert.True(ship.alive);
 
-		Commands("hold I 45");
+		TestSetup.Commands("hold I 45");
 		bool bounced = false;
 		for (int i = 0; i < 900 && !ship.landed; i++)
 		{
@@ -226,12 +218,12 @@ public class PlayTests
 	{
 		GameEngine engine = Play(GameMode.MissionCoop, LevelSet.Mission, 1);
 		Ship ship = Ship(engine, 0);
-		Commands("hold I 20");
+		TestSetup.Commands("hold I 20");
 		ship.Explode();
 		Assert.False(ship.alive);
 		Assert.Equal(6, ship.lives);
 
-		Commands("wait 200");
+		TestSetup.Commands("wait 200");
 		Assert.True(ship.alive);
 		Assert.Equal(5, ship.lives);
 		Assert.Equal(Player.Index.Player2, ship.onBase);
@@ -245,14 +237,14 @@ public class PlayTests
 	{
 		GameEngine engine = Play(GameMode.Race, LevelSet.Race, 1);
 		Ship ship = Ship(engine, 0);
-		Commands("wait 150", "hold I 60");
+		TestSetup.Commands("wait 150", "hold I 60");
 		Assert.Equal(1, ship.lap);
 		Assert.Equal(1, ship.gateIndex);
-		Commands("wait 450");
+		TestSetup.Commands("wait 450");
 		Assert.Equal(1, ship.gateIndex);
 		Assert.True(ship.landed);
 
-		Commands("hold I 100", "wait 20");
+		TestSetup.Commands("hold I 100", "wait 20");
 		Assert.Equal(0, ship.gateIndex);
 		Assert.Equal(2, ship.lap);
 		Assert.True(ship.HasFinished());
@@ -265,7 +257,7 @@ public class PlayTests
 		GameEngine engine = Play(GameMode.Dogfight, LevelSet.Dogfight, 3, 1);
 		Ship(engine, 1).Explode();
 		Ship(engine, 2).Explode();
-		Commands("wait 250");
+		TestSetup.Commands("wait 250");
 
 		Assert.Equal(GameResult.JointSecond, GameData.players[1].gameResult);
 		Assert.Equal(GameResult.JointSecond, GameData.players[2].gameResult);

@@ -25,15 +25,6 @@ public class RecordsTests
 		return record;
 	}
 
-	// As if the program were started (again) with its data in path, straight into the front end.
-	static GameData StartFrontEnd(string path)
-	{
-		TestSetup.Restart(path);
-		Host.LoadFirstScene("FrontEnd");
-		Program.Run(2);
-		return GameData.Instance;
-	}
-
 	static string Menu(GameData gameData)
 	{
 		FrontEndGUI.Menu menu = gameData.menuStack[gameData.menuStackDepth];
@@ -96,7 +87,7 @@ public class RecordsTests
 	public void RecordsArePostedInOrderWithOneEntryPerNameAndKeptInRecordsDat()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 
 		Assert.Equal(0, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(500, 1, "Ann")));
 		Assert.Equal(0, gameData.PostMissionRecord(LevelSet.Mission, 2, Mission(900, 2, "Bob")));
@@ -114,7 +105,7 @@ public class RecordsTests
 		gameData.SaveRecords();
 		Assert.True(File.Exists(Path.Combine(path, "Records.dat")));
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(new[] { "Bob 900 2", "Ann 700 3", "Ann 400 1", " 0 0" }, new[] { 0, 1, 2, 3 }.Select(i =>
 		{
 			MissionRecord r = gameData.GetMissionRecord(LevelSet.Mission, 2, i);
@@ -135,16 +126,16 @@ public class RecordsTests
 	public void RecordsSavedByANewerVersionAreClearedAtTheNextStart()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(500, 1, "Ann"));
 		gameData.SaveRecords();
 		Assert.Equal(GameData.recordsVersion, PlayerPrefs.GetInt("RecordsVersion"));
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(500, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
 		PlayerPrefs.SetInt("RecordsVersion", GameData.recordsVersion + 1);
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(0, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
 		Assert.Empty(Host.Errors);
 	}
@@ -153,7 +144,7 @@ public class RecordsTests
 	public void OverallMissionRecordComesFromTheTopOfEachLevelRecord()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(6000, 3, "Ann"));
 		gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(1000, 1, "Bob"));
 		gameData.PostMissionRecord(LevelSet.Mission, 1, Mission(3500, 2, "Bob"));
@@ -181,7 +172,7 @@ public class RecordsTests
 	public void ClearTwoToTenKeepsTheTopEntryAndClearTopTenClearsAllAndDeletesTheReplay()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		for (int i = 1; i <= 3; i++)
 		{
 			gameData.PostMissionRecord(LevelSet.Mission, 0, Mission(1000 * i, 1, "P" + i));
@@ -191,7 +182,7 @@ public class RecordsTests
 		File.WriteAllBytes(Path.Combine(path, "Mission1.rpl"), new byte[] { 1 });
 		File.WriteAllBytes(Path.Combine(path, "Race1.rpl"), new byte[] { 1 });
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.True(gameData.missionReplayIsAvailable[0]);
 		Select(gameData, 1);
 		Select(gameData, 0);
@@ -232,7 +223,7 @@ public class RecordsTests
 		Assert.Equal(int.MaxValue, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
 		Assert.False(File.Exists(Path.Combine(path, "Race1.rpl")));
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(0, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
 		Assert.Equal(int.MaxValue, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
 		Assert.Empty(Host.Errors);
@@ -242,7 +233,7 @@ public class RecordsTests
 	public void ClearRunningKeepsOrClearsTheRunningMissionRecord()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		for (int i = 1; i <= 3; i++)
 		{
 			RunningMissionRecord running = gameData.GetRunningMissionRecord(9);
@@ -270,7 +261,7 @@ public class RecordsTests
 		Assert.Equal("RecordsOverallAndRunningMissionRecordMenu 0", Menu(gameData));
 		Assert.Equal(new[] { 3000, 0 }, new[] { 0, 1 }.Select(i => gameData.GetRunningMissionRecord(i).score));
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal("P3", gameData.GetRunningMissionRecord(0).gamerTags);
 		Assert.Equal(0, gameData.GetRunningMissionRecord(1).score);
 		Select(gameData, 1);
@@ -291,7 +282,7 @@ public class RecordsTests
 	public void AThreeLapRaceTimeIsPostedAtGameOverAndShownUnderRecordsAfterARestart()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		GameData.players[0].gamerTag = "Ann";
 		GameEngine engine = StartRace1(gameData);
 		Ship ship = FlyRace(engine);
@@ -301,7 +292,7 @@ public class RecordsTests
 		Assert.Equal("Ann", gameData.GetRaceRecord(LevelSet.Race, 0).gamerTag);
 		Assert.Empty(Host.SocialReports);
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(ship.raceTime, gameData.GetRaceRecord(LevelSet.Race, 0).raceTime);
 		Select(gameData, 1);
 		Select(gameData, 0);
@@ -346,7 +337,7 @@ public class RecordsTests
 	public void AMissionCoopLevelIsPostedAndTheRunningRecordAddsUpTheRunWhenItIsQuit()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		UnityEngine.Random.InitState(1);
 		gameData.gameSetupFrontEnd.enemiesSetting = EnemiesSetting.Off;
 		Select(gameData, 0);
@@ -384,7 +375,7 @@ public class RecordsTests
 		Assert.Equal(0, running.stars);
 		Assert.Equal("Player 1", running.gamerTags);
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		Assert.Equal(level1.score, gameData.GetMissionRecord(LevelSet.Mission, 0).score);
 		Assert.Equal(level1.score, gameData.GetRunningMissionRecord().score);
 		Assert.True(gameData.missionReplayIsAvailable[0]);

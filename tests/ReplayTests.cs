@@ -22,26 +22,10 @@ public class ReplayTests
 		Host.LoadFirstScene(GameData.levelSetLevelPrefix[(int)levelSet] + 1);
 		Program.Run(1);
 		GameEngine engine = Object.FindObjectOfType<GameEngine>();
-		Commands(gameMode == GameMode.Race ? raceCommands : missionCommands);
-		Commands("wait " + wait);
+		TestSetup.Commands(gameMode == GameMode.Race ? raceCommands : missionCommands);
+		TestSetup.Commands("wait " + wait);
 		Assert.Equal(GameState.GameOver, engine.gameState);
 		return engine;
-	}
-
-	static GameData StartFrontEnd(string path)
-	{
-		TestSetup.Restart(path);
-		Host.LoadFirstScene("FrontEnd");
-		Program.Run(2);
-		return GameData.Instance;
-	}
-
-	static void Commands(params string[] lines)
-	{
-		foreach (string line in lines)
-		{
-			Assert.True(Program.Command(line), line);
-		}
 	}
 
 	// What a replay must bring back: the game's state and times, each ship, enemy and pod.
@@ -81,7 +65,7 @@ public class ReplayTests
 		int frame = engine.frame;
 
 		UnityEngine.Random.InitState(2);
-		Commands("R");
+		TestSetup.Commands("R");
 		Assert.True(engine.replayManager.ReplayIsRunning());
 		Assert.False(engine.replayManager.ReplayIsDemo());
 		Assert.True(engine.frame < 5);
@@ -95,20 +79,20 @@ public class ReplayTests
 	{
 		string path = TestSetup.Start();
 		GameEngine engine = Play(GameMode.MissionCoop, LevelSet.Mission, 0);
-		Commands("F6");
+		TestSetup.Commands("F6");
 		string end = State(engine);
 		int frame = engine.frame;
 		Assert.True(File.Exists(Path.Combine(path, "UserReplay.rpl")));
 
-		StartFrontEnd(path);
-		Commands("F9");
+		TestSetup.StartFrontEnd(path);
+		TestSetup.Commands("F9");
 		Assert.Equal("Mission1", Host.ActiveSceneName);
 		engine = Object.FindObjectOfType<GameEngine>();
 		Assert.True(engine.replayManager.ReplayIsRunning());
 		Assert.False(engine.replayManager.ReplayIsDemo());
 		ReplayTo(engine, frame);
 		Assert.Equal(end, State(engine));
-		Commands("wait 200");
+		TestSetup.Commands("wait 200");
 		Assert.Equal("FrontEnd", Host.ActiveSceneName);
 		Assert.Empty(Host.Errors);
 	}
@@ -123,7 +107,7 @@ public class ReplayTests
 		string path = TestSetup.Start();
 		string file = Path.Combine(path, "Mission1.rpl");
 		File.WriteAllBytes(file, new byte[1]);
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		gameData.replaySaveSetting = setting;
 
 		GameEngine engine = Play(GameMode.MissionCoop, LevelSet.Mission);
@@ -142,11 +126,11 @@ public class ReplayTests
 	[Fact]
 	public void AShippedDemoLoadsAndPlaysWhenTheFrontEndIsLeftIdle()
 	{
-		GameData gameData = StartFrontEnd(TestSetup.Start());
+		GameData gameData = TestSetup.StartFrontEnd(TestSetup.Start());
 		Program.Run(gameData.attractModeTimeoutShort);
 		Assert.Equal("TitleDemo", Host.ActiveSceneName);
 		GameEngine engine = Object.FindObjectOfType<GameEngine>();
-		Commands("wait 1");
+		TestSetup.Commands("wait 1");
 		Assert.True(engine.replayManager.ReplayIsDemo());
 		Assert.Equal(LevelSet.Invalid, engine.gameSetup.levelSet);
 		Assert.Equal(1, gameData.attractModeDemoIndex);

@@ -8,27 +8,6 @@ public class StartGameMenuTests
 	const string PadA = "Joystick2Button16";
 	const string PadX = "Joystick2Button18";
 
-	// As if the program were started (again) with its data in path and these controllers, straight into the front end.
-	static GameData StartFrontEnd(string path, params string[] controllers)
-	{
-		TestSetup.Restart(path);
-		if (controllers.Length > 0)
-		{
-			Host.SetJoystickNames(controllers);
-		}
-		Host.LoadFirstScene("FrontEnd");
-		Program.Run(2);
-		return GameData.Instance;
-	}
-
-	static void Keys(params string[] commands)
-	{
-		foreach (string command in commands)
-		{
-			Assert.True(Program.Command(command), command);
-		}
-	}
-
 	static FrontEndGUI.Menu Menu(GameData gameData)
 	{
 		return gameData.menuStack[gameData.menuStackDepth];
@@ -44,17 +23,17 @@ public class StartGameMenuTests
 	{
 		for (int i = 0; i < 10 && Highlighted(gameData) != item; i++)
 		{
-			Keys("DownArrow");
+			TestSetup.Commands("DownArrow");
 		}
-		Keys("Return");
+		TestSetup.Commands("Return");
 	}
 
 	// From the main menu through Number of Players and Player Setup (every player on the keyboard OKs at once).
 	static void ToGameModeMenu(GameData gameData, int numPlayers)
 	{
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Select(gameData, numPlayers - 1);
-		Keys("wait 1", "Return");
+		TestSetup.Commands("wait 1", "Return");
 		Assert.Equal(FrontEndGUI.Menu.GameModeMenu, Menu(gameData));
 	}
 
@@ -74,8 +53,8 @@ public class StartGameMenuTests
 	public void NumberOfPlayersTakesOneOrTwoAndThreeOrFourOnlyWithThatManyControllers()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
-		Keys("Return");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
+		TestSetup.Commands("Return");
 		Assert.Equal(FrontEndGUI.Menu.NumPlayersMenu, Menu(gameData));
 		Select(gameData, 2);
 		Assert.Equal(FrontEndGUI.Menu.NumPlayersMenu, Menu(gameData));
@@ -84,13 +63,13 @@ public class StartGameMenuTests
 		Select(gameData, 0);
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
 		Assert.Equal(1, gameData.gameSetupFrontEnd.numPlayers);
-		Keys("wait 1", "Escape");
+		TestSetup.Commands("wait 1", "Escape");
 		Select(gameData, 1);
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
 		Assert.Equal(2, gameData.gameSetupFrontEnd.numPlayers);
 
-		gameData = StartFrontEnd(path, "Keyboard", Pad, Pad, Pad);
-		Keys("Return");
+		gameData = TestSetup.StartFrontEnd(path, "Keyboard", Pad, Pad, Pad);
+		TestSetup.Commands("Return");
 		Select(gameData, 3);
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
 		Assert.Equal(4, gameData.gameSetupFrontEnd.numPlayers);
@@ -101,46 +80,46 @@ public class StartGameMenuTests
 	public void PlayerSetupChangesColourNameAndDifficultyAndTheyComeBackOnTheNextStart()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", Pad);
-		Keys("Return");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", Pad);
+		TestSetup.Commands("Return");
 		Select(gameData, 1);
-		Keys("wait 1");
+		TestSetup.Commands("wait 1");
 		Player p1 = GameData.players[0];
 		Player p2 = GameData.players[1];
 		PlayerSetup box = Object.FindObjectOfType<FrontEndGUI>().playerSetup[0];
 		Assert.Equal(Player.PlayerColor.Gray, p1.playerColor);
 		Assert.Equal(Player.PlayerColor.Cyan, p2.playerColor);
 
-		Keys("C", PadX);
+		TestSetup.Commands("C", PadX);
 		Assert.Equal(Player.PlayerColor.Green, p1.playerColor);
 		Assert.Equal(Player.PlayerColor.Orange, p2.playerColor);
 
-		Keys("D");
+		TestSetup.Commands("D");
 		Assert.Equal(Player.Difficulty.Normal, p1.difficulty);
-		Keys("D");
+		TestSetup.Commands("D");
 		Assert.Equal(Player.Difficulty.Expert, p1.difficulty);
-		Keys("D");
+		TestSetup.Commands("D");
 		Assert.Equal(Player.Difficulty.Novice, p1.difficulty);
-		Keys("D", "D");
+		TestSetup.Commands("D", "D");
 
-		Keys("E", "Tab");
+		TestSetup.Commands("E", "Tab");
 		Assert.Equal("Player 2", box.gamerTagEditPixelText.text);
-		Keys("Tab");
+		TestSetup.Commands("Tab");
 		Assert.Equal("Player 3", box.gamerTagEditPixelText.text);
 		for (int i = 0; i < 8; i++)
 		{
-			Keys("Backspace");
+			TestSetup.Commands("Backspace");
 		}
-		Keys("type Anx", "LeftArrow", "Delete", "type n", "Return");
+		TestSetup.Commands("type Anx", "LeftArrow", "Delete", "type n", "Return");
 		Assert.Equal("Ann", p1.gamerTag);
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
 
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
-		Keys(PadA);
+		TestSetup.Commands(PadA);
 		Assert.Equal(FrontEndGUI.Menu.GameModeMenu, Menu(gameData));
 
-		StartFrontEnd(path);
+		TestSetup.StartFrontEnd(path);
 		Assert.Equal("Ann", GameData.players[0].gamerTag);
 		Assert.Equal(Player.PlayerColor.Green, GameData.players[0].playerColor);
 		Assert.Equal(Player.Difficulty.Expert, GameData.players[0].difficulty);
@@ -152,22 +131,22 @@ public class StartGameMenuTests
 	public void GameModeOffersMissionAndRaceToOnePlayerUnlessShiftIsHeldAndAllFiveToTwo()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		ToGameModeMenu(gameData, 1);
-		Keys("DownArrow", "DownArrow");
+		TestSetup.Commands("DownArrow", "DownArrow");
 		Assert.Equal(0, Highlighted(gameData));
 		Select(gameData, 1);
 		Assert.Equal(GameMode.Race, gameData.gameSetupFrontEnd.gameMode);
-		Keys("Escape", "Escape");
+		TestSetup.Commands("Escape", "Escape");
 		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
 
-		Keys("hold LeftShift+Return 1");
+		TestSetup.Commands("hold LeftShift+Return 1");
 		Assert.Equal(FrontEndGUI.Menu.GameModeMenu, Menu(gameData));
 		Assert.Equal((int)GameMode.Race, Highlighted(gameData));
 		Select(gameData, 4);
 		Assert.Equal(GameMode.PodHunter, gameData.gameSetupFrontEnd.gameMode);
 
-		gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToGameModeMenu(gameData, 2);
 		Select(gameData, 3);
 		Assert.Equal(GameMode.Dogfight, gameData.gameSetupFrontEnd.gameMode);
@@ -178,7 +157,7 @@ public class StartGameMenuTests
 	public void LevelSetMenuOffersOnlyTheSetsTheGameModeSupports()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToGameModeMenu(gameData, 2);
 		for (int gameMode = 0; gameMode < 5; gameMode++)
 		{
@@ -188,7 +167,7 @@ public class StartGameMenuTests
 			{
 				Assert.Equal(new[] { true, false, false, false }, supported);
 				Assert.Equal(LevelSet.Mission, gameData.gameSetupFrontEnd.levelSet);
-				Keys("Escape");
+				TestSetup.Commands("Escape");
 				continue;
 			}
 			Assert.Equal(FrontEndGUI.Menu.LevelSetMenu, Menu(gameData));
@@ -200,16 +179,16 @@ public class StartGameMenuTests
 					Select(gameData, item++);
 					Assert.Equal(FrontEndGUI.Menu.LevelMenu, Menu(gameData));
 					Assert.Equal((LevelSet)levelSet, gameData.gameSetupFrontEnd.levelSet);
-					Keys("Escape");
+					TestSetup.Commands("Escape");
 				}
 			}
 			int highlighted = Highlighted(gameData);
 			for (int i = 0; i < item; i++)
 			{
-				Keys("DownArrow");
+				TestSetup.Commands("DownArrow");
 			}
 			Assert.Equal(highlighted, Highlighted(gameData));
-			Keys("Escape");
+			TestSetup.Commands("Escape");
 			Assert.Equal(FrontEndGUI.Menu.GameModeMenu, Menu(gameData));
 		}
 		Assert.Empty(Host.Errors);
@@ -219,33 +198,33 @@ public class StartGameMenuTests
 	public void LevelMenuChoosesTheLevelAndTheLapsLivesOrPods()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToLevelMenu(gameData, GameMode.Race);
-		Keys("UpArrow", "UpArrow", "UpArrow", "LeftArrow");
+		TestSetup.Commands("UpArrow", "UpArrow", "UpArrow", "LeftArrow");
 		Assert.Equal(8, gameData.gameSetupFrontEnd.levelIndex);
-		Keys("RightArrow", "RightArrow", "RightArrow");
+		TestSetup.Commands("RightArrow", "RightArrow", "RightArrow");
 		Assert.Equal(2, gameData.gameSetupFrontEnd.levelIndex);
-		Keys("DownArrow", "RightArrow");
+		TestSetup.Commands("DownArrow", "RightArrow");
 		Assert.Equal(5, gameData.gameSetupFrontEnd.numLapsInRace);
-		Keys("LeftArrow", "LeftArrow", "LeftArrow");
+		TestSetup.Commands("LeftArrow", "LeftArrow", "LeftArrow");
 		Assert.Equal(30, gameData.gameSetupFrontEnd.numLapsInRace);
-		Keys("RightArrow", "RightArrow", "RightArrow");
+		TestSetup.Commands("RightArrow", "RightArrow", "RightArrow");
 		Assert.Equal(5, gameData.gameSetupFrontEnd.numLapsInRace);
 		Select(gameData, 2);
 		Assert.Equal(FrontEndGUI.Menu.GameOptionsMenu, Menu(gameData));
 
-		gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToLevelMenu(gameData, GameMode.Dogfight);
-		Keys("UpArrow", "RightArrow", "RightArrow");
+		TestSetup.Commands("UpArrow", "RightArrow", "RightArrow");
 		Assert.Equal(8, gameData.gameSetupFrontEnd.numLives);
-		Keys("LeftArrow", "LeftArrow", "LeftArrow");
+		TestSetup.Commands("LeftArrow", "LeftArrow", "LeftArrow");
 		Assert.Equal(5, gameData.gameSetupFrontEnd.numLives);
 
-		gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToLevelMenu(gameData, GameMode.PodHunter);
-		Keys("UpArrow", "RightArrow");
+		TestSetup.Commands("UpArrow", "RightArrow");
 		Assert.Equal(30, gameData.gameSetupFrontEnd.numPodsToCollect);
-		Keys("LeftArrow", "LeftArrow");
+		TestSetup.Commands("LeftArrow", "LeftArrow");
 		Assert.Equal(9, gameData.gameSetupFrontEnd.numPodsToCollect);
 		Assert.Empty(Host.Errors);
 	}
@@ -254,17 +233,17 @@ public class StartGameMenuTests
 	public void GameOptionsAreSetAndComeBackOnTheNextStart()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToLevelMenu(gameData, GameMode.Race);
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal(FrontEndGUI.Menu.GameOptionsMenu, Menu(gameData));
 		GameSetup setup = gameData.gameSetupFrontEnd;
 		Assert.Equal(EnemiesSetting.Off, setup.enemiesSetting);
-		Keys("DownArrow", "RightArrow");
+		TestSetup.Commands("DownArrow", "RightArrow");
 		Assert.Equal(EnemiesSetting.TurretsOnly, gameData.gameSetupFrontEnd.enemiesSetting);
-		Keys("RightArrow");
+		TestSetup.Commands("RightArrow");
 		Assert.Equal(EnemiesSetting.All, gameData.gameSetupFrontEnd.enemiesSetting);
-		Keys("RightArrow", "LeftArrow");
+		TestSetup.Commands("RightArrow", "LeftArrow");
 		Assert.Equal(EnemiesSetting.All, gameData.gameSetupFrontEnd.enemiesSetting);
 		Select(gameData, 2);
 		Select(gameData, 3);
@@ -272,7 +251,7 @@ public class StartGameMenuTests
 		setup = gameData.gameSetupFrontEnd;
 		Assert.Equal(new[] { false, false, false }, new[] { setup.weaponsOn, setup.podsOn, setup.shipCollisionsOn });
 
-		setup = StartFrontEnd(path).gameSetupFrontEnd;
+		setup = TestSetup.StartFrontEnd(path).gameSetupFrontEnd;
 		Assert.Equal(EnemiesSetting.All, setup.enemiesSetting);
 		Assert.Equal(new[] { false, false, false }, new[] { setup.weaponsOn, setup.podsOn, setup.shipCollisionsOn });
 		Assert.Empty(Host.Errors);
@@ -282,36 +261,36 @@ public class StartGameMenuTests
 	public void HandicapsSetWeightAndSpawnPowerupsForEachPlayer()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", Pad);
-		Keys("Return");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", Pad);
+		TestSetup.Commands("Return");
 		Select(gameData, 1);
-		Keys("wait 1", "Return", PadA);
+		TestSetup.Commands("wait 1", "Return", PadA);
 		Select(gameData, (int)GameMode.Race);
 		Select(gameData, 0);
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Select(gameData, 5);
 		Assert.Equal(FrontEndGUI.Menu.PlayerHandicapMenu, Menu(gameData));
-		Keys("wait 1");
+		TestSetup.Commands("wait 1");
 		Player p1 = GameData.players[0];
 
-		Keys("UpArrow", "UpArrow", "UpArrow", "UpArrow");
+		TestSetup.Commands("UpArrow", "UpArrow", "UpArrow", "UpArrow");
 		Assert.Equal(3, p1.handicapOptionWeightHandicap);
-		Keys("DownArrow");
+		TestSetup.Commands("DownArrow");
 		Assert.Equal(2, p1.handicapOptionWeightHandicap);
-		Keys("RightArrow", "UpArrow", "RightArrow", "RightArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow");
+		TestSetup.Commands("RightArrow", "UpArrow", "RightArrow", "RightArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow");
 		Assert.True(p1.handicapOptionPowerupOneShot && p1.handicapOptionPowerupHighGravity && p1.handicapOptionPowerupTripleShot);
-		Keys("UpArrow", "DownArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow");
+		TestSetup.Commands("UpArrow", "DownArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow", "RightArrow", "UpArrow");
 		Assert.False(p1.handicapOptionPowerupTripleShot);
 		Assert.True(p1.handicapOptionPowerupBackshot && p1.handicapOptionPowerupAutoFire && p1.handicapOptionPowerupMines);
 		Assert.Equal(0, GameData.players[1].handicapOptionWeightHandicap);
-		Keys("Backspace");
+		TestSetup.Commands("Backspace");
 		Assert.False(p1.handicapOptionPowerupOneShot || p1.handicapOptionPowerupBackshot);
 		Assert.Equal(0, p1.handicapOptionWeightHandicap);
-		Keys("RightArrow", "UpArrow");
+		TestSetup.Commands("RightArrow", "UpArrow");
 
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal(FrontEndGUI.Menu.PlayerHandicapMenu, Menu(gameData));
-		Keys(PadA);
+		TestSetup.Commands(PadA);
 		Assert.Equal(FrontEndGUI.Menu.GameOptionsMenu, Menu(gameData));
 		Assert.Equal(1, p1.handicapOptionWeightHandicap);
 		Assert.Empty(Host.Errors);
@@ -321,12 +300,12 @@ public class StartGameMenuTests
 	public void StartLoadsTheChosenLevelWithTheChosenSetup()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path, "Keyboard", "Keyboard");
+		GameData gameData = TestSetup.StartFrontEnd(path, "Keyboard", "Keyboard");
 		ToLevelMenu(gameData, GameMode.Race);
-		Keys("UpArrow", "UpArrow", "UpArrow", "RightArrow", "RightArrow", "DownArrow", "RightArrow");
+		TestSetup.Commands("UpArrow", "UpArrow", "UpArrow", "RightArrow", "RightArrow", "DownArrow", "RightArrow");
 		Select(gameData, 2);
 		GameSetup chosen = gameData.gameSetupFrontEnd;
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal("Race3", Host.ActiveSceneName);
 		GameEngine engine = Object.FindObjectOfType<GameEngine>();
 		Assert.Equal(chosen, engine.gameSetup);
@@ -334,10 +313,10 @@ public class StartGameMenuTests
 		Assert.Equal(2, engine.gameSetup.numPlayers);
 		Assert.Equal(5, engine.gameSetup.numLapsInRace);
 
-		gameData = StartFrontEnd(path);
+		gameData = TestSetup.StartFrontEnd(path);
 		ToGameModeMenu(gameData, 1);
 		Select(gameData, 0);
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal("Mission1", Host.ActiveSceneName);
 		engine = Object.FindObjectOfType<GameEngine>();
 		Assert.Equal(GameMode.MissionCoop, engine.gameSetup.gameMode);
@@ -351,13 +330,13 @@ public class StartGameMenuTests
 	public void AMissionLevelIsLockedUntilTheLevelBeforeItHasARecord()
 	{
 		string path = TestSetup.Start();
-		GameData gameData = StartFrontEnd(path);
+		GameData gameData = TestSetup.StartFrontEnd(path);
 		ToGameModeMenu(gameData, 1);
 		Select(gameData, 0);
-		Keys("RightArrow");
+		TestSetup.Commands("RightArrow");
 		Assert.Equal(1, gameData.gameSetupFrontEnd.levelIndex);
 		Assert.True(gameData.LevelIsLockedDueToCompletionLevel(GameMode.MissionCoop, LevelSet.Mission, 1));
-		Keys("Return", "wait 5");
+		TestSetup.Commands("Return", "wait 5");
 		Assert.Equal("FrontEnd", Host.ActiveSceneName);
 
 		MissionRecord record;
@@ -368,7 +347,7 @@ public class StartGameMenuTests
 		gameData.PostMissionRecord(LevelSet.Mission, 0, record);
 		Assert.False(gameData.LevelIsLockedDueToCompletionLevel(GameMode.MissionCoop, LevelSet.Mission, 1));
 		Assert.True(gameData.LevelIsLockedDueToCompletionLevel(GameMode.MissionCoop, LevelSet.Mission, 2));
-		Keys("Return");
+		TestSetup.Commands("Return");
 		Assert.Equal("Mission2", Host.ActiveSceneName);
 		Assert.Equal(1, Object.FindObjectOfType<GameEngine>().gameSetup.levelIndex);
 		Assert.Empty(Host.Errors);

@@ -20,4 +20,26 @@ public static class TestSetup
 		FrontEndScenes.RegisterAll();
 		UnityEngine.Host.SetJoystickNames("Keyboard");
 	}
+
+	// As if the program were started (again) with its data in path, straight into the front end.
+	public static GameData StartFrontEnd(string path, params string[] controllers)
+	{
+		Restart(path);
+		if (controllers.Length > 0)
+		{
+			UnityEngine.Host.SetJoystickNames(controllers);
+		}
+		UnityEngine.Host.LoadFirstScene("FrontEnd");
+		Program.Run(2);
+		return GameData.Instance;
+	}
+
+	// Commands as the example reads them from standard input.
+	public static void Commands(params string[] lines)
+	{
+		foreach (string line in lines)
+		{
+			Xunit.Assert.True(Program.Command(line), line);
+		}
+	}
 }
