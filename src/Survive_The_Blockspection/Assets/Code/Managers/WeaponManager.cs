@@ -118,8 +118,7 @@ public class WeaponManager : MonoBehaviour
 
 	public bool WeaponsAreEnabledForCurrentGameMode()
 	{
-		GameMode gameMode = gameEngine.gameSetup.gameMode;
-		return gameMode == GameMode.MissionCoop || gameMode == GameMode.Dogfight || gameEngine.gameSetup.weaponsOn;
+		return gameEngine.gameSetup.weaponsOn; // GameEngine turns them on for Mission Coop and Dogfight
 	}
 
 	public bool IsFirstBulletFreeForPlayer(Player.Index playerIndex)
