@@ -54,6 +54,25 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void MissionVersusCrateCarriedHomeScoresForItsCarrierOnlyAndTheGameGoesOn()
+	{
+		GameEngine engine = Play(GameMode.MissionVersus, LevelSet.Mission, 2);
+		Ship ship = Ship(engine, 0);
+		Assert.Equal(Player.Index.Player1, ship.onBase);
+
+		TestSetup.Commands("hold I 12", "hold D 6", "hold I 25", "hold A 6", "wait 300");
+		Assert.Equal(3, ship.cargoHold[0]);
+		TestSetup.Commands("hold I 12", "hold A 6", "hold I 25", "hold D 6", "wait 300");
+
+		Assert.Equal(Player.Index.Player1, ship.onBase);
+		Assert.Equal(1, ship.numCratesReturnedToBase);
+		Assert.Equal(9 + 241, GameData.players[0].levelScore);
+		Assert.Equal(0, GameData.players[1].levelScore);
+		Assert.Equal(GameState.GameOn, engine.gameState);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void RaceCountsDownAndItsTimeStopsAtTheLastGate()
 	{
 		GameEngine engine = Play(GameMode.Race, LevelSet.Race, 1);
