@@ -165,6 +165,11 @@ public static class FrontEndScenes
 			p.srBoxLines = Blank.Renderers(p.transform, "BoxLine", 4);
 			p.srBases = Blank.Renderers(p.transform, "Base", GameData.maxPlayers);
 			Blank.Fill(p);
+			// The buttons apart inside the box (104 x 70 world units, 3 screen pixels each), as FrontEndGUI hit-tests them.
+			p.srChangeShipButton.transform.localPosition = new Vector3(-40, 16, 0);
+			p.srEditNameButton.transform.localPosition = new Vector3(-40, 0, 0);
+			p.srDifficultyButton.transform.localPosition = new Vector3(-40, -16, 0);
+			p.srOkButton.transform.localPosition = new Vector3(24, -16, 0);
 		});
 	}
 
@@ -178,6 +183,14 @@ public static class FrontEndScenes
 			p.srPowerups = Blank.Renderers(p.transform, "Powerup", 8);
 			p.srPowerupSwitch = Blank.Renderers(p.transform, "PowerupSwitch", 8);
 			Blank.Fill(p);
+			// A row of four switches, the first weight crate and four switches (the cursor's order), then reset and OK.
+			for (int i = 0; i < 8; i++)
+			{
+				p.srPowerupSwitch[i].transform.localPosition = new Vector3(11 * i - (i < 4 ? 51 : 38), 0, 0);
+			}
+			p.srCrates[0].transform.localPosition = new Vector3(-4, 0, 0);
+			p.srResetButton.transform.localPosition = new Vector3(-40, -20, 0);
+			p.srOkButton.transform.localPosition = new Vector3(32, -20, 0);
 		});
 	}
 }

@@ -3,7 +3,7 @@
 //   KEY (Return, Escape, UpArrow, I, F4, ...)   pressed for one frame, then released for one
 //   hold KEY N                                  held for N frames, then released for one (KEY+KEY...: held together)
 //   type TEXT                                   each character typed as a key press
-//   touch X Y N                                 a finger held at screen point X, Y for N frames, then lifted
+//   touch X Y N                                 a finger held at screen point X, Y for N frames, then lifted for two
 //   wait N                                      N frames with nothing pressed
 //   controllers NAME, NAME...                   the controllers the host reports (Input.GetJoystickNames); "Keyboard" is the keyboard
 // End of input ends the program, as does Application.Quit.
@@ -77,7 +77,7 @@ public static class Program
 				Host.SetTouch(0, x, y);
 				Run(frames);
 				Host.ReleaseTouch(0);
-				Run(1);
+				Run(2);
 				return true;
 			default:
 				if (words.Length != 1 || !Key(words[0], out key)) return false;
@@ -139,7 +139,7 @@ public static class Program
 	}
 
 	// The scene; in the front end the menu and its highlighted item (and the options in the options menu);
-	// in a level the game's mode, state and frame and each playing ship's position, lives and score.
+	// in a level the game's mode, state and frame and each playing ship's position, lives and score; last, the menu buttons to tap.
 	public static string Status()
 	{
 		StringBuilder s = new StringBuilder();
@@ -234,6 +234,10 @@ public static class Program
 					}
 				}
 			}
+		}
+		if (Host.GuiButtons.Count > 0)
+		{
+			s.Append(" | tap ").Append(string.Join(", ", Host.GuiButtons));
 		}
 		if (Host.QuitRequested)
 		{

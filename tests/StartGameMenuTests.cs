@@ -76,6 +76,32 @@ public class StartGameMenuTests
 		Assert.Empty(Host.Errors);
 	}
 
+	// Player 2 on the touchscreen: a tap highlights a menu item, a tap on the highlighted one selects it (points from the status line),
+	// and a tap on the OK of player 2's box readies player 2 alone.
+	[Fact]
+	public void ATapHighlightsThenSelectsAMenuItemAndATapOnABoxsOkReadiesThatPlayer()
+	{
+		GameData gameData = TestSetup.StartFrontEnd(TestSetup.Start());
+		TestSetup.Commands("touch 640 372 1");
+		Assert.Equal(FrontEndGUI.Menu.MainMenu, Menu(gameData));
+		Assert.Equal(1, Highlighted(gameData));
+		TestSetup.Commands("touch 640 444 1", "touch 640 444 1", "touch 640 372 1", "touch 640 372 1");
+		Assert.Equal(FrontEndGUI.Menu.PlayerSetupMenu, Menu(gameData));
+		Assert.Equal(2, gameData.gameSetupFrontEnd.numPlayers);
+
+		PlayerSetup[] boxes = Object.FindObjectOfType<FrontEndGUI>().playerSetup;
+		Player.Difficulty difficulty = GameData.players[1].difficulty;
+		Color color = GameData.players[1].color;
+		TestSetup.Commands("touch 880 336 1");
+		Assert.True(boxes[1].ok);
+		Assert.False(boxes[0].ok);
+		Assert.Equal(difficulty, GameData.players[1].difficulty);
+		Assert.Equal(color, GameData.players[1].color);
+		TestSetup.Commands("Return");
+		Assert.Equal(FrontEndGUI.Menu.GameModeMenu, Menu(gameData));
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void PlayerSetupChangesColourNameAndDifficultyAndTheyComeBackOnTheNextStart()
 	{

@@ -39,6 +39,8 @@ namespace UnityEngine
 		public static string SignedInUserName;
 		// What the game sent to the service, a line each: "ReportScore board score", "ReportProgress achievement percent".
 		public static readonly List<string> SocialReports = new List<string>();
+		// The labelled buttons that the last frame's OnGUI drew, a line each: "label X,Y", X, Y the screen point at their centre.
+		public static readonly List<string> GuiButtons = new List<string>();
 
 		public static bool QuitRequested { get; private set; }
 		public static event Action Quit;
@@ -105,6 +107,7 @@ namespace UnityEngine
 			RunPhase("FixedUpdate");
 			RunPhase("Update");
 			RunPhase("LateUpdate");
+			GuiButtons.Clear();
 			RunPhase("OnGUI");
 			RunInvokes();
 			while (destroyQueue.Count > 0)
@@ -145,6 +148,7 @@ namespace UnityEngine
 			PlayerPrefs.Unload();
 			SignedInUserName = null;
 			SocialReports.Clear();
+			GuiButtons.Clear();
 		}
 
 		// Input, as it stands for the frames that follow.
