@@ -229,6 +229,34 @@ public class RecordsTests
 		Assert.Empty(Host.Errors);
 	}
 
+	// Clear All Mission Records and Clear All Race Records keep each level's top entry, the first level's too, and clear the rest.
+	[Fact]
+	public void ClearAllKeepsOnlyTheTopEntryOfEveryLevel()
+	{
+		string path = TestSetup.Start();
+		GameData gameData = TestSetup.StartFrontEnd(path);
+		for (int i = 1; i <= 2; i++)
+		{
+			foreach (int level in new[] { 0, 1 })
+			{
+				gameData.PostMissionRecord(LevelSet.Mission, level, Mission(1000 * i, 1, "P" + i));
+				gameData.PostRaceRecord(LevelSet.Race, level, Race(3000 + i, "P" + i));
+				gameData.PostRaceRecord(LevelSet.Gravitation, level, Race(3000 + i, "P" + i));
+			}
+		}
+		gameData.ClearAllMissionRecords(true, true);
+		gameData.ClearAllRaceRecords(true, true);
+
+		gameData = TestSetup.StartFrontEnd(path);
+		foreach (int level in new[] { 0, 1 })
+		{
+			Assert.Equal(new[] { 2000, 0 }, new[] { 0, 1 }.Select(i => gameData.GetMissionRecord(LevelSet.Mission, level, i).score));
+			Assert.Equal(new[] { 3001, int.MaxValue }, new[] { 0, 1 }.Select(i => gameData.GetRaceRecord(LevelSet.Race, level, i).raceTime));
+			Assert.Equal(new[] { 3001, int.MaxValue }, new[] { 0, 1 }.Select(i => gameData.GetRaceRecord(LevelSet.Gravitation, level, i).raceTime));
+		}
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void ClearRunningKeepsOrClearsTheRunningMissionRecord()
 	{

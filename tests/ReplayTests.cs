@@ -148,4 +148,26 @@ public class ReplayTests
 		Assert.Equal("TitleScreen", Host.ActiveSceneName);
 		Assert.Empty(Host.Errors);
 	}
+
+	// At the end of the credits the next post-credits demo plays: one with a level set loads its level, as the attract demos do.
+	[Fact]
+	public void APostCreditsDemoWithALevelSetPlaysInItsLevel()
+	{
+		GameData gameData = TestSetup.StartFrontEnd(TestSetup.Start());
+		FrontEndGUI frontEnd = Object.FindObjectOfType<FrontEndGUI>();
+		frontEnd.demoReplaysPrefab.postCreditsDemoReplays = frontEnd.demoReplaysPrefab.missionDemoReplays;
+		TestSetup.Commands("DownArrow", "DownArrow", "DownArrow", "DownArrow", "Return");
+		Assert.Equal(FrontEndGUI.Menu.CreditsMenu, gameData.menuStack[gameData.menuStackDepth]);
+		for (int i = 0; i < 1500 && Host.ActiveSceneName == "FrontEnd"; i++)
+		{
+			Host.PressKey(KeyCode.UpArrow);
+			Program.Run(1);
+		}
+		Host.ReleaseKey(KeyCode.UpArrow);
+		Assert.Equal("Mission1", Host.ActiveSceneName);
+		TestSetup.Commands("wait 1");
+		Assert.True(Object.FindObjectOfType<GameEngine>().replayManager.ReplayIsDemo());
+		Assert.Equal(FrontEndGUI.Menu.MainMenu, gameData.menuStack[gameData.menuStackDepth]);
+		Assert.Empty(Host.Errors);
+	}
 }
