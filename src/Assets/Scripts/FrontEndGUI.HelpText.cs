@@ -12,7 +12,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 			case Menu.NumPlayersMenu:
 				{
 					string numPlayersText = null;
-					int numPlayers = gameData.menuItemHighlighted[17] + 1;
+					int numPlayers = gameData.menuItemHighlighted[(int)Menu.NumPlayersMenu] + 1;
 					if (inputManager.deviceSupportsTouch) {
 						if (numPlayers == 1) {
 							if (inputManager.numGamepadsConnected > 0)
@@ -56,7 +56,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 							if (inputManager.numGamepadsConnected == 0)
 								numPlayersText = "Connect at least " + (numPlayers - 1) + " Game Controllers for " + numPlayers + " player mode.";
 							else if (inputManager.numGamepadsConnected < numPlayers) {
-								int GCsNeeded = gameData.menuItemHighlighted[17] - inputManager.numGamepadsConnected;
+								int GCsNeeded = gameData.menuItemHighlighted[(int)Menu.NumPlayersMenu] - inputManager.numGamepadsConnected;
 								if (GCsNeeded > 1)
 									numPlayersText = "Connect at least " + GCsNeeded + " more Game Controllers for " + numPlayers + " player mode.";
 								else if (GCsNeeded == 1)
@@ -81,7 +81,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 				break;
 				
 			case Menu.RecordsClearRecordsMenu:
-				switch (gameData.menuItemHighlighted[7]) {
+				switch (gameData.menuItemHighlighted[(int)Menu.RecordsClearRecordsMenu]) {
 				case 1:
 					helpTextString = "Really clear ALL Local Top 10 Mission Records and delete ALL Local Mission replays?\n\nWARNING! This cannot be undone.";
 					break;
@@ -92,16 +92,16 @@ public partial class FrontEndGUI : MonoBehaviour {
 				break;
 					
 			case Menu.RecordsClearRecordConfirmationMenu:
-				if (gameData.menuItemHighlighted[8] == 1)
+				if (gameData.menuItemHighlighted[(int)Menu.RecordsClearRecordConfirmationMenu] == 1)
 					helpTextString = "Really clear " + GameData.levelSetLevelPrefix[(int)gameData.gameSetupFrontEnd.levelSet] + " " + (gameData.gameSetupFrontEnd.levelIndex + 1) + "'s Local Records 2 to 10?\n\nWARNING! This cannot be undone.";
-				else if (gameData.menuItemHighlighted[8] == 2)
+				else if (gameData.menuItemHighlighted[(int)Menu.RecordsClearRecordConfirmationMenu] == 2)
 					helpTextString = "Really clear " + GameData.levelSetLevelPrefix[(int)gameData.gameSetupFrontEnd.levelSet] + " " + (gameData.gameSetupFrontEnd.levelIndex + 1) + "'s Local Top 10 and delete its record replay?\n\nWARNING! This cannot be undone.";
 				break;
 				
 			case Menu.RecordsClearRunningRecordConfirmationMenu:
-				if (gameData.menuItemHighlighted[9] == 1)
+				if (gameData.menuItemHighlighted[(int)Menu.RecordsClearRunningRecordConfirmationMenu] == 1)
 					helpTextString = "Really clear the Running Mission's Local Records 2 to 10?\n\nWARNING! This cannot be undone.";
-				else if (gameData.menuItemHighlighted[9] == 2)
+				else if (gameData.menuItemHighlighted[(int)Menu.RecordsClearRunningRecordConfirmationMenu] == 2)
 					helpTextString = "Really clear the Running Mission's Local Top 10?\n\nWARNING! This cannot be undone.";
 				break;
 				
@@ -115,7 +115,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 					onlineLeaderboardsPostingAnyone = "Which players post to the Google Play Leaderboards. 'Named' means only the player using the signed-in player's name (shown in orange in Player Setup) updates the Leaderboards.";
 				else
 					onlineLeaderboardsPostingAnyone = "Online Leaderboards are not yet supported on this platform - grab the game on Steam for Achievements and Leaderboards with online replay support!";
-				switch (gameData.menuItemHighlighted[11])
+				switch (gameData.menuItemHighlighted[(int)Menu.OptionsMenu])
 				{
 				case 0:
 					helpTextString = "Sound effects can be disabled to enjoy just the game's music or external background audio playback.";
@@ -156,7 +156,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 				break;
 				
 			case Menu.KeyboardSetupMenu:
-				if (gameData.menuItemHighlighted[12] == 11) {
+				if (gameData.menuItemHighlighted[(int)Menu.KeyboardSetupMenu] == 11) {
 					helpTextString = "Reset the keyboard to the default controls shown in the Help Menu.";
 				} else {
 					if (keyboardSetup.editingKey == true)
@@ -167,7 +167,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 				break;
 				
 			case Menu.VideoOptionsMenu:
-				switch (gameData.menuItemHighlighted[13])
+				switch (gameData.menuItemHighlighted[(int)Menu.VideoOptionsMenu])
 				{
 				case 0:
 					helpTextString = "Change video resolution. Values permitted by the display are shown. Refresh rate is set from system display settings.\n\nThe game's physics updates at 60Hz, so for a smooth gameplay experience set your display refresh rate to 60Hz (or 120Hz).";
@@ -182,10 +182,10 @@ public partial class FrontEndGUI : MonoBehaviour {
 				break;
 				
 			case Menu.RecordsLocalOrOnlineMenu:
-				if (gameData.menuItemHighlighted[1] > 0 && gameData.APlayerIsSignedIn() == false)
+				if (gameData.menuItemHighlighted[(int)Menu.RecordsLocalOrOnlineMenu] > 0 && gameData.APlayerIsSignedIn() == false)
 					helpTextString = "Tap to sign in. You may need to sign in with Google Play if this does not work as expected.";
 				else {
-					switch (gameData.menuItemHighlighted[1])
+					switch (gameData.menuItemHighlighted[(int)Menu.RecordsLocalOrOnlineMenu])
 					{
 					case 0:
 						if (gameData.oneRecordEntryPerGamerTag)
@@ -208,7 +208,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 			}
 			
 			if (gameData.menuStack[gameData.menuStackDepth] == Menu.RecordsGameModeMenu) {
-				switch (gameData.menuItemHighlighted[2])
+				switch (gameData.menuItemHighlighted[(int)Menu.RecordsGameModeMenu])
 				{
 				case 0:
 					helpTextString = "Mission Records and Leaderboards";
@@ -224,7 +224,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 			
 			if (gameData.menuStack[gameData.menuStackDepth] == Menu.RecordsOverallAndRunningMissionRecordMenu)
 			{
-				switch (gameData.menuItemHighlighted[4])
+				switch (gameData.menuItemHighlighted[(int)Menu.RecordsOverallAndRunningMissionRecordMenu])
 				{
 				case 0:
 					if (gameData.showLeaderboard)
@@ -249,14 +249,14 @@ public partial class FrontEndGUI : MonoBehaviour {
 			else if (gameData.menuStack[gameData.menuStackDepth] == Menu.GameModeMenu)
 			{
 				if (showingRestrictedGameModesOnGameModeMenu) {
-					if (gameData.menuItemHighlighted[19] == 0)
+					if (gameData.menuItemHighlighted[(int)Menu.GameModeMenu] == 0)
 						helpTextString = "The main single player and co-op multiplayer game. Earn up to 3 stars on each level for an overall score, or go for a single run running score.\n\nKill all enemies and collect all fixed pods for 2 stars; do so without losing a life for 3 stars.";
 					else
 						helpTextString = "Single player time trial and Multiplayer race mode. Don't Thrust before 'GO!' to avoid the start penalty.\n\nNote: Only 3-lap race records are saved to the Leaderboards.";
 				}
 				else {
 				
-					switch (gameData.menuItemHighlighted[19])
+					switch (gameData.menuItemHighlighted[(int)Menu.GameModeMenu])
 					{
 					case 0:
 						helpTextString = "The main single player and co-op multiplayer game. Earn up to 3 stars on each level for an overall score, or go for a single run running score.";
@@ -282,7 +282,7 @@ public partial class FrontEndGUI : MonoBehaviour {
 			}
 			else if (gameData.menuStack[gameData.menuStackDepth] == Menu.GameOptionsMenu)
 			{
-				switch (gameData.menuItemHighlighted[22])
+				switch (gameData.menuItemHighlighted[(int)Menu.GameOptionsMenu])
 				{
 				case 1:
 					helpTextString = "Sets whether enemies are present on the map. Set to 'Off', 'All', or 'Turrets' to only have static turrets.";

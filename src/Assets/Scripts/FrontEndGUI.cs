@@ -111,12 +111,12 @@ public partial class FrontEndGUI : MonoBehaviour {
 		
 		gameData.ResetCurrentRunningMissionRecord();
 
-		overscanVideoOptionsMenuItemIndex = menuItemsNum[ 13 ] - 1;
+		overscanVideoOptionsMenuItemIndex = menuItemsNum[ (int)Menu.VideoOptionsMenu ] - 1;
 		
-		menuItemsNum[ 11 ] --;
-		menuItemsNum[ 11 ] --;
+		menuItemsNum[ (int)Menu.OptionsMenu ] --;
+		menuItemsNum[ (int)Menu.OptionsMenu ] --;
 
-		menuItemsNum[ 2 ] --;
+		menuItemsNum[ (int)Menu.RecordsGameModeMenu ] --;
 
 		
 		for( int i = 0; i < 5; i ++ ){
