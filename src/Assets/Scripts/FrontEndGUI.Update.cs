@@ -18,7 +18,7 @@ public partial class FrontEndGUI : MonoBehaviour
         bool backKeyDown = false;
         bool selectKeyDown = false;
 
-        for (int playerIndex = 0; playerIndex < 4; playerIndex++)
+        for (int playerIndex = 0; playerIndex < GameData.maxPlayers; playerIndex++)
         {
             if (GameData.players[playerIndex].inputType > InputManager.InputType.None)
             {

@@ -100,8 +100,8 @@ public partial class FrontEndGUI : MonoBehaviour {
 		theCamera = GetComponent<Camera>();
 		
 		AudioSource[] audioSources = GetComponents<AudioSource>();
-		audioSourceMusic = audioSources[0];
-		audioSourceSoundFX = audioSources[1];
+		audioSourceMusic = audioSources[(int)AudioSourceType.Music];
+		audioSourceSoundFX = audioSources[(int)AudioSourceType.SoundEffects];
 		
 		PlayOrStopTitleTrackFromMusicSetting();
 	
