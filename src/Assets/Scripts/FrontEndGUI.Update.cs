@@ -562,7 +562,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				    if (selectKeyDown)
 				    {
                         bool levelIsLockedForDemoVersion = gameData.LevelIsLockedForDemoVersion(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
-                        bool levelIsEligible = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
+                        bool levelIsLockedDueToCompletionLevel = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
                         
                         switch (gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]])
 				        {
@@ -581,7 +581,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -615,7 +615,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -637,7 +637,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -655,7 +655,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -674,7 +674,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                 {
                                     MenuUnlockFullGamePressed();
                                 }
-                                else if (levelIsEligible)
+                                else if (levelIsLockedDueToCompletionLevel)
                                 {
                                     if (gameData.soundEffectsOn)
                                     {
@@ -1296,8 +1296,8 @@ public partial class FrontEndGUI : MonoBehaviour
                     else
                     {
                         mapDemoLockedPixelText.gameObject.SetActive(false);
-                        bool levelIsEligible = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
-                        mapLockedPixelText.gameObject.SetActive(levelIsEligible);                            
+                        bool levelIsLockedDueToCompletionLevel = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
+                        mapLockedPixelText.gameObject.SetActive(levelIsLockedDueToCompletionLevel);                            
                     }
 				}
 				else
