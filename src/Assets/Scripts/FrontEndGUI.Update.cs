@@ -629,7 +629,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				                        break;
 
                                     case GameMode.Race:
-                                        if (gameData.gameSetupFrontEnd.numLapsInRace == 3)
+                                        if (gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
                                         {
                                             MenuToggleLeaderboard();
                                         }
@@ -720,7 +720,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				            case 2:
 				                if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race)
 				                {
-				                    if (gameData.gameSetupFrontEnd.numLapsInRace != 3)
+				                    if (gameData.gameSetupFrontEnd.numLapsInRace != GameData.numLapsInRaceForRecords)
 				                    {
 				            	        gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]]--;
 					                }
@@ -774,7 +774,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				            case 2:
 				                if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race)
 				                {
-				                    if (gameData.gameSetupFrontEnd.numLapsInRace == 3)
+				                    if (gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
 				                    {
 				            	        gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]]++;
 					                }
@@ -860,7 +860,7 @@ public partial class FrontEndGUI : MonoBehaviour
         }
 
         int numMenuItemsForRecordsLevelMenu;
-        if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race && gameData.gameSetupFrontEnd.numLapsInRace == 3)
+        if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race && gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
         {
             numMenuItemsForRecordsLevelMenu = 4;
         } else if (gameData.gameSetupFrontEnd.gameMode == GameMode.MissionVersus)
