@@ -18,7 +18,7 @@ public partial class FrontEndGUI : MonoBehaviour
         bool backKeyDown = false;
         bool selectKeyDown = false;
 
-        for (int playerIndex = 0; playerIndex < 4; playerIndex++)
+        for (int playerIndex = 0; playerIndex < GameData.maxPlayers; playerIndex++)
         {
             if (GameData.players[playerIndex].inputType > InputManager.InputType.None)
             {
@@ -562,7 +562,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				    if (selectKeyDown)
 				    {
                         bool levelIsLockedForDemoVersion = gameData.LevelIsLockedForDemoVersion(gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
-                        bool levelIsEligible = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
+                        bool levelIsLockedDueToCompletionLevel = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
                         
                         switch (gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]])
 				        {
@@ -581,7 +581,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -615,7 +615,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -629,7 +629,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				                        break;
 
                                     case GameMode.Race:
-                                        if (gameData.gameSetupFrontEnd.numLapsInRace == 3)
+                                        if (gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
                                         {
                                             MenuToggleLeaderboard();
                                         }
@@ -637,7 +637,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -655,7 +655,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                         {
                                             MenuUnlockFullGamePressed();
                                         }
-                                        else if (levelIsEligible)
+                                        else if (levelIsLockedDueToCompletionLevel)
                                         {
                                             if (gameData.soundEffectsOn)
                                             {
@@ -674,7 +674,7 @@ public partial class FrontEndGUI : MonoBehaviour
                                 {
                                     MenuUnlockFullGamePressed();
                                 }
-                                else if (levelIsEligible)
+                                else if (levelIsLockedDueToCompletionLevel)
                                 {
                                     if (gameData.soundEffectsOn)
                                     {
@@ -720,7 +720,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				            case 2:
 				                if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race)
 				                {
-				                    if (gameData.gameSetupFrontEnd.numLapsInRace != 3)
+				                    if (gameData.gameSetupFrontEnd.numLapsInRace != GameData.numLapsInRaceForRecords)
 				                    {
 				            	        gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]]--;
 					                }
@@ -774,7 +774,7 @@ public partial class FrontEndGUI : MonoBehaviour
 				            case 2:
 				                if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race)
 				                {
-				                    if (gameData.gameSetupFrontEnd.numLapsInRace == 3)
+				                    if (gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
 				                    {
 				            	        gameData.menuItemHighlighted[(int)gameData.menuStack[gameData.menuStackDepth]]++;
 					                }
@@ -860,7 +860,7 @@ public partial class FrontEndGUI : MonoBehaviour
         }
 
         int numMenuItemsForRecordsLevelMenu;
-        if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race && gameData.gameSetupFrontEnd.numLapsInRace == 3)
+        if (gameData.gameSetupFrontEnd.gameMode == GameMode.Race && gameData.gameSetupFrontEnd.numLapsInRace == GameData.numLapsInRaceForRecords)
         {
             numMenuItemsForRecordsLevelMenu = 4;
         } else if (gameData.gameSetupFrontEnd.gameMode == GameMode.MissionVersus)
@@ -1296,8 +1296,8 @@ public partial class FrontEndGUI : MonoBehaviour
                     else
                     {
                         mapDemoLockedPixelText.gameObject.SetActive(false);
-                        bool levelIsEligible = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
-                        mapLockedPixelText.gameObject.SetActive(levelIsEligible);                            
+                        bool levelIsLockedDueToCompletionLevel = gameData.LevelIsLockedDueToCompletionLevel(gameData.gameSetupFrontEnd.gameMode, gameData.gameSetupFrontEnd.levelSet, gameData.gameSetupFrontEnd.levelIndex);
+                        mapLockedPixelText.gameObject.SetActive(levelIsLockedDueToCompletionLevel);                            
                     }
 				}
 				else
