@@ -52,7 +52,7 @@ public class WeaponManager : MonoBehaviour
 
 	private Bullet CreateBullet(int owningPlayerIdx, string bulletName)
 	{
-		Bullet bullet = Instantiate(prefabBullet) as Bullet;
+		Bullet bullet = Instantiate(prefabBullet);
 		bullet.name = bulletName;
 		bullet.transform.parent = transform;
 		bullet.gameEngine = gameEngine;
@@ -64,7 +64,7 @@ public class WeaponManager : MonoBehaviour
 
 	private Mine CreateMine(Player.Index playerIndex, string mineName)
 	{
-		Mine mine = Instantiate(prefabMine) as Mine;
+		Mine mine = Instantiate(prefabMine);
 		mine.name = mineName;
 		mine.transform.parent = transform;
 		mine.gameEngine = gameEngine;
